@@ -2,7 +2,9 @@ using S9MobileViewApp.Container;
 using S9MobileViewApp.Model;
 using S9MobileViewApp.LocalStorage;
 using S9MobileViewApp.Pages;
+using Flurl.Http;
 using System;
+using System.Net;
 using System.Threading.Tasks;
 using XLabs.Ioc;
 using Xamarin.Forms;
@@ -73,6 +75,25 @@ namespace S9MobileViewApp
             await Resolver.Resolve<EmpresaLoginLocalStorage>().Limpar();
             await Resolver.Resolve<PreferenciasLocalStorage>().Limpar();
             app.MainPage = new NavigationPage(Resolver.Resolve<EmpresasLoginPage>());
+        }
+
+        /// <summary>
+        /// A refused employee (401) goes back to employee login, a refused company (403) to company
+        /// login; true tells the caller to answer its default value. Other errors give false.
+        /// </summary>
+        public bool DetectLoginError(FlurlHttpException e)
+        {
+            switch (e.Call?.Response?.StatusCode)
+            {
+                case HttpStatusCode.Unauthorized:
+                    Device.BeginInvokeOnMainThread(async () => await LimparFuncionario());
+                    return true;
+                case HttpStatusCode.Forbidden:
+                    Device.BeginInvokeOnMainThread(async () => await LimparEmpresa());
+                    return true;
+                default:
+                    return false;
+            }
         }
 
         public async Task<bool> PossuiEmpresa()

@@ -178,12 +178,12 @@ namespace S9MobileViewApp
                 modelo = await url
                     .WithCache(cache)
                     .OnResponseHeaders(OnResponseHeaders)
-                    .GetJsonAsync<T>();
+                    .GetJsonAsync<T>(cancellationToken);
                 var e = (modelo as IModelZeraValoresDemonstracao);
-                if (e != null)
+                if (e != null && status.Demonstracao == true)
                     ZerarValores(e);
                 var f = (modelo as IEnumerable<IModelZeraValoresDemonstracao>);
-                if (f != null)
+                if (f != null && status.Demonstracao == true)
                     ZerarValores(f);
                 return modelo;
             }
@@ -195,7 +195,7 @@ namespace S9MobileViewApp
             }
         }
 
-        private async Task<T> Get<T>(FlurlClient client, CancellationToken cancellationToken, T padrao)
+        private async Task<T> Get<T>(IFlurlRequest client, CancellationToken cancellationToken, T padrao)
             where T : class
         {
             try
@@ -204,12 +204,12 @@ namespace S9MobileViewApp
                 modelo = await client
                     .WithCache(cache)
                     .OnResponseHeaders(OnResponseHeaders)
-                    .GetJsonAsync<T>();
+                    .GetJsonAsync<T>(cancellationToken);
                 var e = (modelo as IModelZeraValoresDemonstracao);
-                if (e != null)
+                if (e != null && status.Demonstracao == true)
                     ZerarValores(e);
                 var f = (modelo as IEnumerable<IModelZeraValoresDemonstracao>);
-                if (f != null)
+                if (f != null && status.Demonstracao == true)
                     ZerarValores(f);
                 return modelo;
             }
@@ -229,7 +229,7 @@ namespace S9MobileViewApp
                 return await url
                     .WithCache(cache)
                     .OnResponseHeaders(OnResponseHeaders)
-                    .GetJsonAsync<T[]>();
+                    .GetJsonAsync<T[]>(cancellationToken);
             }
             catch (FlurlHttpException e)
             {
@@ -239,7 +239,7 @@ namespace S9MobileViewApp
             }
         }
 
-        private async Task<T[]> Get<T>(FlurlClient client, CancellationToken cancellationToken, T[] padrao)
+        private async Task<T[]> Get<T>(IFlurlRequest client, CancellationToken cancellationToken, T[] padrao)
             where T : class
         {
             try
@@ -247,7 +247,7 @@ namespace S9MobileViewApp
                 return await client
                     .WithCache(cache)
                     .OnResponseHeaders(OnResponseHeaders)
-                    .GetJsonAsync<T[]>();
+                    .GetJsonAsync<T[]>(cancellationToken);
             }
             catch (FlurlHttpException e)
             {
@@ -302,7 +302,7 @@ namespace S9MobileViewApp
                     .SetQueryParam("_sfunc", login.Senha);
         }
 
-        public static FlurlClient WithCache(this FlurlClient fc, CacheLocalStorage cache)
+        public static IFlurlRequest WithCache(this IFlurlRequest fc, CacheLocalStorage cache)
         {
             CacheData cacheData = null;
 
@@ -316,7 +316,7 @@ namespace S9MobileViewApp
             };
             fc.Settings.BeforeCallAsync = async (q) =>
             {
-                cacheData = await cache.Get(q.Url);
+                cacheData = await cache.Get(q.FlurlRequest.Url);
 
                 if (cacheData != null)
                     q.Request.Headers.Add("If-None-Match", cacheData.ETag);
@@ -328,23 +328,23 @@ namespace S9MobileViewApp
                     var novoCache = new CacheData();
                     novoCache.Value = await q.Response.Content.ReadAsStringAsync();
                     novoCache.ETag = q.Response.Headers.ETag.Tag;
-                    await cache.Set(q.Url, novoCache);
+                    await cache.Set(q.FlurlRequest.Url, novoCache);
                 }
             };
             return fc;
         }
 
-        public static FlurlClient WithCache(this Url url, CacheLocalStorage cache)
+        public static IFlurlRequest WithCache(this Url url, CacheLocalStorage cache)
         {
-            return new FlurlClient(url, true).WithCache(cache);
+            return new FlurlRequest(url).WithCache(cache);
         }
 
-        public static FlurlClient WithCache(this string url, CacheLocalStorage cache)
+        public static IFlurlRequest WithCache(this string url, CacheLocalStorage cache)
         {
-            return new FlurlClient(url, true).WithCache(cache);
+            return new FlurlRequest(url).WithCache(cache);
         }
 
-        public static FlurlClient OnResponseHeaders(this FlurlClient fc, Action<System.Net.Http.Headers.HttpResponseHeaders> action)
+        public static IFlurlRequest OnResponseHeaders(this IFlurlRequest fc, Action<System.Net.Http.Headers.HttpResponseHeaders> action)
         {
             fc.Settings.AddAfterCallAsync(async (q) =>
             {
@@ -355,14 +355,14 @@ namespace S9MobileViewApp
             return fc;
         }
 
-        public static FlurlClient OnResponseHeaders(this Url url, Action<System.Net.Http.Headers.HttpResponseHeaders> action)
+        public static IFlurlRequest OnResponseHeaders(this Url url, Action<System.Net.Http.Headers.HttpResponseHeaders> action)
         {
-            return new FlurlClient(url, true).OnResponseHeaders(action);
+            return new FlurlRequest(url).OnResponseHeaders(action);
         }
 
-        public static FlurlClient OnResponseHeaders(this string url, Action<System.Net.Http.Headers.HttpResponseHeaders> action)
+        public static IFlurlRequest OnResponseHeaders(this string url, Action<System.Net.Http.Headers.HttpResponseHeaders> action)
         {
-            return new FlurlClient(url, true).OnResponseHeaders(action);
+            return new FlurlRequest(url).OnResponseHeaders(action);
         }
 
         public static void AddAfterCallAsync(this Flurl.Http.Configuration.FlurlHttpSettings settings, Func<HttpCall, Task> action)

@@ -5,8 +5,8 @@ namespace S9MobileViewApp
         protected RestClientBase() { }
 
         /// <summary>
-        /// Base address shared by all REST clients.
+        /// Base address shared by all REST clients; S9_API_URL points it at another server.
         /// </summary>
-        protected static readonly string ApiUrl = "https://mobileviewapi.example/api"; //PROD
+        protected static readonly string ApiUrl = System.Environment.GetEnvironmentVariable("S9_API_URL") ?? "https://mobileviewapi.example/api"; //PROD
     }
 }

@@ -1,5 +1,7 @@
 using System.Threading.Tasks;
 using Flurl.Http;
+using Newtonsoft.Json.Linq;
+using S9MobileViewApp.Exceptions;
 using S9MobileViewApp.Model;
 
 namespace S9MobileViewApp
@@ -28,6 +30,23 @@ namespace S9MobileViewApp
                          .SetQueryParam("senhadodia",senhadodia)
                          .SetQueryParam("contrasenha", contrasenha);
             return url.GetJsonAsync<bool>();
+        }
+
+        /// <summary>
+        /// Posts the body as JSON to the resource; a 4xx answer becomes ErroClienteRestResponse
+        /// with the server's message.
+        /// </summary>
+        public async Task<T> Post<T>(string recurso, object corpo)
+        {
+            try
+            {
+                return await $"{ApiUrl}/{recurso}".PostJsonAsync(corpo).ReceiveJson<T>();
+            }
+            catch (FlurlHttpException e) when ((int?)e.Call.Response?.StatusCode >= 400 && (int?)e.Call.Response?.StatusCode < 500)
+            {
+                var texto = await e.GetResponseStringAsync();
+                throw new ErroClienteRestResponse(JObject.Parse(texto).Value<string>("Message"), e);
+            }
         }
 	}
 }

@@ -7,5 +7,6 @@ namespace S9MobileViewApp.Model
         public String Nome { get; set; }
         public String Serie { get; set; }
         public String Senha { get; set; }
+        public Boolean? ExigirSenhaDoDia { get; set; }
     }
 }
