@@ -1,7 +1,5 @@
 using S9MobileViewApp.Container;
 using S9MobileViewApp.LocalStorage;
-using S9MobileViewApp.Manager;
-using S9MobileViewApp.Manager.Services.Backend;
 using S9MobileViewApp.Model;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

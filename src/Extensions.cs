@@ -101,5 +101,9 @@ namespace S9MobileViewApp
 
         }
 
+        public static T Apply<T>(this T obj, Action<T> action)
+        {
+            action(obj); return obj;
+        }
     }
 }

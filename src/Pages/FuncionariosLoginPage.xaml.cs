@@ -109,16 +109,16 @@ namespace S9MobileViewApp.Pages
             try
             {
                 var result = await ViewModel.Logar();
-                LoginManager.SetFuncionario(result);
+                await LoginManager.LogarFuncionario(result);
             }
             catch (CampoObrigatorioBrancoException ce)
             {
-                await this.DisplayAlert(ce);
+                await this.DisplayAlert(ce.Message);
                 return;
             }
             catch (Exception ex)
             {
-                await this.DisplayAlert(ex);
+                await this.DisplayAlert(ex.Message);
                 return;
             }
         }

@@ -167,8 +167,9 @@ namespace S9MobileViewApp.Pages
 		{
 			var masterDetailPage = Resolver.Resolve<PrincipalPage>();
 			// The flyout is closed before the type check, so it also closes when the chosen report
-			// is already showing.
-			masterDetailPage.IsPresented = false;
+			// is already showing. In split mode it stays: IsPresented cannot change there.
+			if (!masterDetailPage.ShouldShowSplitMode)
+				masterDetailPage.IsPresented = false;
 
 			// Tapping the menu entry for the page already on top does nothing, so repeated taps
 			// never stack duplicate copies of the same report.

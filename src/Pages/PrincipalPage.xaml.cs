@@ -1,5 +1,3 @@
-using S9MobileViewApp.Domain;
-using S9MobileViewApp.Helper;
 using System;
 using Xamarin.Forms;
 using XLabs.Ioc;

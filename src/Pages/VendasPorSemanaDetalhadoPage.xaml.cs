@@ -6,7 +6,6 @@ namespace S9MobileViewApp.Pages
     using System.Collections.ObjectModel;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
-    using Tabs.Helpers;
 
     using Model;
     using ViewModel;

@@ -1,11 +1,10 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using S9MobileViewApp.View.Componentes;
 using System.Text.RegularExpressions;
 
 using S9MobileViewApp.Model;
-using S9MobileViewApp.Util;
+using S9MobileViewApp.Exceptions;
 using S9MobileViewApp.LocalStorage;
 using XLabs.Ioc;
 using Xamarin.Forms;
@@ -78,7 +77,7 @@ namespace S9MobileViewApp.ViewModel
                 {
                     if (Serie.Length > 12)
                     {
-                        throw new S9Exception("A séria tem no máximo 12 caracteres.");
+                        throw new S9Exception("A série tem no máximo 12 caracteres.");
                     }
                     else if (Serie.Length == 12)
                     {
@@ -142,8 +141,15 @@ namespace S9MobileViewApp.ViewModel
                 // The challenge code is raised before throwing so the screen can show it while
                 // asking for the daily password; a later call with SenhaDoDia filled skips this
                 // branch.
+                ExigirSenhaDoDia = true;
+                OnPropertyChanged(nameof(ExigirSenhaDoDia));
                 GerarContraSenha();
                 throw new ExigirSenhaDoDiaException();
+            }
+            else if (empresa.ExigirSenhaDoDia == true && !await rest.VerificaSerieInicial(Serie, Senha, GetUUID(), SenhaDoDia, ContraSenha))
+            {
+                // The daily password is checked by the server against the counter password shown.
+                throw new S9Exception("Senha do dia inválida.");
             }
             else 
             {
@@ -156,9 +162,8 @@ namespace S9MobileViewApp.ViewModel
 
         private void GerarContraSenha()
         {
-            // NextDouble is in [0,1), so the product is in [1000,10000); rounding in
-            // Convert.ToInt32 can yield 10000, which prints five digits despite the "0000" format.
-            ContraSenha = Convert.ToInt32((new Random()).NextDouble() * 9000 + 1000).ToString("0000");
+            // Next's upper bound is exclusive, so the code always has four digits.
+            ContraSenha = (new Random()).Next(1000, 10000).ToString("0000");
             OnPropertyChanged("ContraSenha");
         }
 
