@@ -263,10 +263,11 @@ public static class ApiServer
         };
     }
 
-    /// <summary>Bills to pay ("pagar") or receive ("receber"), open or settled, by due date, branch, order.</summary>
+    /// <summary>Bills to pay ("pagar") or receive ("receber"), open and due this week or settled today,
+    /// by due date, branch, order.</summary>
     static IEnumerable<Conta> Contas(Empresa e, string pagarReceber, int ordemFilial, bool quitadas) =>
-        e.Contas.Where(c => c.Pagar_Receber == (pagarReceber == "pagar" ? "P" : "R")
-                && NaFilial(c.Filial, ordemFilial) && c.Quitacao.HasValue == quitadas)
+        e.Contas.Where(c => c.Pagar_Receber == (pagarReceber == "pagar" ? "P" : "R") && NaFilial(c.Filial, ordemFilial)
+                && (quitadas ? c.Quitacao == 0 : c.Quitacao == null && Dados.Data(c.Vencimento).AddDays(-(int)Dados.Data(c.Vencimento).DayOfWeek) == Dados.Hoje.AddDays(-(int)Dados.Hoje.DayOfWeek)))
             .OrderBy(c => c.Vencimento).ThenBy(c => c.Filial).ThenBy(c => c.Ordem);
 
     static object ContaDe(Empresa e, Conta c)
