@@ -12,33 +12,18 @@ namespace S9MobileViewApp.ViewModel
     /// Base of ContasAbertoViewModel and ContasQuitadasViewModel: the bills to pay or receive of
     /// the chosen branch, 50 a page, grouped by due date and branch, and the footer totals.
     /// </summary>
-    public abstract class ContasViewModel : ViewModel
+    public abstract class ContasViewModel : FiliaisViewModel
     {
         private const int take = 50;
-
-        protected readonly RestClient rest;
 
         private int ordemFilialCarregada;
         private string pagarReceberCarregado;
         private int quantidadeCarregada;
 
-        protected ContasViewModel(RestClient rest, IEnumerable<Tipos> pagarReceberTipos)
+        protected ContasViewModel(RestClient rest, IEnumerable<Tipos> pagarReceberTipos) : base(rest)
         {
-            this.rest = rest;
             PagarReceberTipos = pagarReceberTipos;
             PagarReceber = pagarReceberTipos.First();
-        }
-
-        /// <summary>
-        /// Loaded once, by the first Filtrar.
-        /// </summary>
-        public IEnumerable<Filiais> Filiais { get; private set; }
-
-        private Filiais filial = Model.Filiais.Todas;
-        public Filiais Filial
-        {
-            get { return filial; }
-            set { SetProperty(ref filial, value); }
         }
 
         public IEnumerable<Tipos> PagarReceberTipos { get; }
@@ -67,14 +52,7 @@ namespace S9MobileViewApp.ViewModel
             Working = true;
             try
             {
-                if (Filiais == null)
-                {
-                    // The Combobox writes null back to Filial when its items are replaced.
-                    var selecionada = Filial;
-                    Filiais = new[] { Model.Filiais.Todas }.Concat(await rest.GetFiliais(cancellationToken)).ToArray();
-                    OnPropertyChanged(nameof(Filiais));
-                    Filial = selecionada;
-                }
+                await CarregarFiliais(cancellationToken);
 
                 ordemFilialCarregada = Filial.Ordem;
                 pagarReceberCarregado = PagarReceber.Codigo;

@@ -12,28 +12,12 @@ namespace S9MobileViewApp.ViewModel
     /// Base of VendasViewModel and DevolucoesViewModel: today's movements of the chosen branch,
     /// 50 a page, grouped by branch when all branches are shown, and the footer totals.
     /// </summary>
-    public abstract class MovimentosHojeViewModel : ViewModel
+    public abstract class MovimentosHojeViewModel : FiliaisViewModel
     {
         private const int TamanhoPagina = 50;
 
-        protected readonly RestClient rest;
-
         private int ordemFilialLista;
         private int carregados;
-
-        private List<Filiais> filiais;
-        public List<Filiais> Filiais
-        {
-            get { return filiais; }
-            private set { SetProperty(ref filiais, value); }
-        }
-
-        private Filiais filial = Model.Filiais.Todas;
-        public Filiais Filial
-        {
-            get { return filial; }
-            set { SetProperty(ref filial, value); }
-        }
 
         private IList lista;
         /// <summary>
@@ -62,9 +46,8 @@ namespace S9MobileViewApp.ViewModel
         public Movimento Ultimo_Item_Lista { get; private set; }
         public bool Tem_Proxima_Pagina { get; private set; }
 
-        protected MovimentosHojeViewModel(RestClient rest)
+        protected MovimentosHojeViewModel(RestClient rest) : base(rest)
         {
-            this.rest = rest;
         }
 
         protected abstract Task<Movimento[]> ObterMovimentos(int ordemFilial, int skip, int take, CancellationToken cancellationToken);
@@ -80,15 +63,7 @@ namespace S9MobileViewApp.ViewModel
             Working = true;
             try
             {
-                if (Filiais == null)
-                {
-                    var selecionada = Filial;
-                    var todas = new List<Filiais> { Model.Filiais.Todas };
-                    todas.AddRange(await rest.GetFiliais(cancellationToken));
-                    Filiais = todas;
-                    // The Combobox writes null back to Filial when its items are replaced.
-                    Filial = selecionada;
-                }
+                await CarregarFiliais(cancellationToken);
 
                 int ordemFilial = Filial?.Ordem ?? 0;
                 var movimentos = await ObterMovimentos(ordemFilial, 0, TamanhoPagina, cancellationToken);

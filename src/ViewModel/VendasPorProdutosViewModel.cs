@@ -10,16 +10,10 @@ namespace S9MobileViewApp.ViewModel
     /// <summary>
     /// Vendas por produto no período (Hoje e Semana); começa na semana atual, domingo a domingo.
     /// </summary>
-    public class VendasPorProdutosViewModel : ViewModel
+    public class VendasPorProdutosViewModel : PeriodoViewModel
     {
-        private readonly RestClient rest;
-
-        public VendasPorProdutosViewModel(RestClient rest)
+        public VendasPorProdutosViewModel(RestClient rest) : base(rest)
         {
-            this.rest = rest;
-            var hoje = DateTime.Now.Date;
-            DataInicio = hoje.AddDays(-(int)hoje.DayOfWeek);
-            DataFinal = DataInicio.AddDays(7);
         }
 
         private ObservableCollection<VendasPorProdutos> lista;
@@ -86,62 +80,12 @@ namespace S9MobileViewApp.ViewModel
             set { SetProperty(ref total_Preco_Final_Somado, value); }
         }
 
-        #region Filtros
-        private ObservableCollection<Filiais> filiais;
-        /// <summary>
-        /// Filiais disponiveis para seleção
-        /// </summary>
-        public ObservableCollection<Filiais> Filiais
-        {
-            get { return filiais; }
-            set { SetProperty(ref filiais, value); }
-        }
-
-        private Filiais filial;
-        /// <summary>
-        /// Filial que deve ser utilizada como filtro
-        /// </summary>
-        public Filiais Filial
-        {
-            get { return filial; }
-            set { SetProperty(ref filial, value); }
-        }
-
-        private DateTime dataInicio;
-        /// <summary>
-        /// Data inicial que deve ser utilizada como filtro
-        /// </summary>
-        public DateTime DataInicio
-        {
-            get { return dataInicio; }
-            set { SetProperty(ref dataInicio, value); }
-        }
-
-        private DateTime dataFinal;
-        /// <summary>
-        /// Data final que deve ser utilizada como filtro
-        /// </summary>
-        public DateTime DataFinal
-        {
-            get { return dataFinal; }
-            set { SetProperty(ref dataFinal, value); }
-        }
-        #endregion
-
         public async Task Filtrar(CancellationToken cancellationToken)
         {
             Working = true;
             try
             {
-                // As filiais são carregadas uma vez; o Combobox devolve null ao trocar os itens,
-                // por isso a filial é escolhida de novo.
-                if (Filiais == null)
-                {
-                    var selecionada = Filial;
-                    var lista_filiais = await rest.GetFiliais(cancellationToken);
-                    Filiais = new ObservableCollection<Filiais>(new[] { Model.Filiais.Todas }.Concat(lista_filiais));
-                    Filial = selecionada ?? Model.Filiais.Todas;
-                }
+                await CarregarFiliais(cancellationToken);
 
                 var vendas = await rest.GetVendasPorProdutos(Filial?.Ordem ?? 0, DataInicio, DataFinal, cancellationToken);
 

@@ -10,27 +10,10 @@ namespace S9MobileViewApp.ViewModel
     /// Sales of a branch by period (week or month): the branch picker, the periods and the footer
     /// totals. The subclasses only say which call brings the periods and how to read them.
     /// </summary>
-    public abstract class VendasProdutosPeriodoViewModel<T> : ViewModel
+    public abstract class VendasProdutosPeriodoViewModel<T> : FiliaisViewModel
     {
-        protected readonly RestClient rest;
-
-        protected VendasProdutosPeriodoViewModel(RestClient rest)
+        protected VendasProdutosPeriodoViewModel(RestClient rest) : base(rest)
         {
-            this.rest = rest;
-        }
-
-        private IEnumerable<Filiais> filiais;
-        public IEnumerable<Filiais> Filiais
-        {
-            get { return filiais; }
-            set { SetProperty(ref filiais, value); }
-        }
-
-        private Filiais filial = Model.Filiais.Todas;
-        public Filiais Filial
-        {
-            get { return filial; }
-            set { SetProperty(ref filial, value); }
         }
 
         private List<T> lista;
@@ -52,13 +35,7 @@ namespace S9MobileViewApp.ViewModel
             Working = true;
             try
             {
-                if (Filiais == null)
-                {
-                    var selecionada = Filial;
-                    Filiais = new[] { Model.Filiais.Todas }.Concat(await rest.GetFiliais(cancellationToken)).ToList();
-                    // The picker writes null into Filial when its items are replaced.
-                    Filial = selecionada;
-                }
+                await CarregarFiliais(cancellationToken);
 
                 Lista = (await Buscar(Filial?.Ordem ?? 0, cancellationToken)).ToList();
 

@@ -13,30 +13,10 @@ namespace S9MobileViewApp.ViewModel
     /// period. Starts on the current week, Sunday to the next Sunday (DataFinal exclusive); the
     /// Hoje page sets both dates to today. One per page (transient).
     /// </summary>
-    public class VendasTipoViewModel : ViewModel
+    public class VendasTipoViewModel : PeriodoViewModel
     {
-        private readonly RestClient rest;
-
-        public VendasTipoViewModel(RestClient rest)
+        public VendasTipoViewModel(RestClient rest) : base(rest)
         {
-            this.rest = rest;
-
-            DataInicio = DateTime.Now.Date.AddDays(-(int)DateTime.Now.DayOfWeek);
-            DataFinal = DataInicio.AddDays(7);
-        }
-
-        private IEnumerable<Filiais> filiais;
-        public IEnumerable<Filiais> Filiais
-        {
-            get { return filiais; }
-            set { SetProperty(ref filiais, value); }
-        }
-
-        private Filiais filial = Model.Filiais.Todas;
-        public Filiais Filial
-        {
-            get { return filial; }
-            set { SetProperty(ref filial, value); }
         }
 
         public IEnumerable<Tipos> Tipos { get; } = new Tipos[] { new ClasseTipos(), new SubclasseTipos(), new GrupoTipos(), new FamiliaTipos() };
@@ -46,20 +26,6 @@ namespace S9MobileViewApp.ViewModel
         {
             get { return tipo; }
             set { SetProperty(ref tipo, value); }
-        }
-
-        private DateTime dataInicio;
-        public DateTime DataInicio
-        {
-            get { return dataInicio; }
-            set { SetProperty(ref dataInicio, value); }
-        }
-
-        private DateTime dataFinal;
-        public DateTime DataFinal
-        {
-            get { return dataFinal; }
-            set { SetProperty(ref dataFinal, value); }
         }
 
         public bool Agrupado
@@ -104,14 +70,7 @@ namespace S9MobileViewApp.ViewModel
             {
                 Working = true;
 
-                // Branches are loaded once. Replacing the Combobox's items writes null back into
-                // Filial, so it is set again.
-                if (Filiais == null)
-                {
-                    var filialAtual = Filial;
-                    Filiais = new[] { Model.Filiais.Todas }.Concat(await rest.GetFiliais(cancellationToken)).ToList();
-                    Filial = filialAtual;
-                }
+                await CarregarFiliais(cancellationToken);
 
                 var vendas = await rest.GetVendasPorTipo(Tipo.Codigo, Filial.Ordem, DataInicio, DataFinal, cancellationToken);
 

@@ -182,7 +182,7 @@ public class Telefone
 
     static IEnumerable<Element> Descendentes(Element e)
     {
-        if (e is VisualElement v && !v.IsVisible) yield break;
+        if (e is VisualElement v && (!v.IsVisible || v.Opacity == 0)) yield break;
         yield return e;
         if (e is ListView) yield break;
         foreach (var filho in ((IElementController)e).LogicalChildren)
