@@ -29,7 +29,8 @@ public class Telefone
         Device.Info = new Tela { CurrentOrientation = idioma == TargetIdiom.Phone ? DeviceOrientation.Portrait : DeviceOrientation.Landscape };
         Device.SetIdiom(idioma);
         DependencyService.Register<ISystemResourcesProvider, Recursos>();
-        FlurlHttp.Configure(c => c.HttpClientFactory = new Rede(fila));
+        FlurlHttp.Configure(c => c.HttpClientFactory = new Rede());
+        Rede.Desligada = false;
         MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) => alerta = a);
         var pasta = PCLStorage.FileSystem.Current.LocalStorage.Path;
         arquivoInstancia = Path.Combine(pasta, "instancia.json");
@@ -60,6 +61,9 @@ public class Telefone
                 case "puxar": var l = Listas().First(); l.IsRefreshing = true; ((IListViewController)l).SendRefreshing(); break;
                 case "fim": foreach (var lista in Listas()) ((IListViewController)lista).SendCellAppearing(Linhas(lista).Last().celula); break;
                 case "voltar": Voltar(); break;
+                case "menu": ((FlyoutPage)(app.MainPage.Navigation.ModalStack.LastOrDefault() ?? app.MainPage)).IsPresented = true; break;
+                case "girar": Device.Info.CurrentOrientation = Device.Info.CurrentOrientation == DeviceOrientation.Portrait ? DeviceOrientation.Landscape : DeviceOrientation.Portrait; break;
+                case "aviao": Rede.Desligada = !Rede.Desligada; break;
                 case "responder": var a = alerta; alerta = null; a.SetResult(alvo == a.Accept); break;
                 case "sair": Sair(); break;
                 case "tela": break;
@@ -84,24 +88,26 @@ public class Telefone
         try
         {
             fila.Post(_ => acao(), null);
+            // Pages that just appeared may have started work (async OnAppearing): wait for it too.
             do
-            {
                 fila.Esvaziar(() => alerta != null);
-                Atualizar();
-            } while (fila.Pendente);
+            while (Atualizar() || fila.Pendente);
         }
         finally { SynchronizationContext.SetSynchronizationContext(anterior); }
     }
 
-    /// <summary>What a renderer does for the pages on screen: enables them and sends appearing events.</summary>
-    void Atualizar()
+    /// <summary>What a renderer does for the pages on screen: enables them and sends appearing events.
+    /// True when a page appeared.</summary>
+    bool Atualizar()
     {
         var paginas = new List<Page>();
         var raiz = app.MainPage.Navigation.ModalStack.LastOrDefault() ?? app.MainPage;
         Abrir(raiz, paginas);
         foreach (var p in visiveis.Except(paginas)) p.SendDisappearing();
-        foreach (var p in paginas.Except(visiveis)) p.SendAppearing();
+        var novas = paginas.Except(visiveis).ToList();
+        foreach (var p in novas) p.SendAppearing();
         visiveis = paginas;
+        return novas.Any();
     }
 
     static void Abrir(Page pagina, List<Page> paginas)
@@ -266,14 +272,13 @@ public class Telefone
 class Fila : SynchronizationContext
 {
     readonly System.Collections.Concurrent.BlockingCollection<(SendOrPostCallback, object)> itens = new();
-    int operacoes, requisicoes;
+    int operacoes;
 
     public override void Post(SendOrPostCallback d, object state) => itens.Add((d, state));
     public override void Send(SendOrPostCallback d, object state) => d(state);
     public override SynchronizationContext CreateCopy() => this;
     public override void OperationStarted() => Interlocked.Increment(ref operacoes);
     public override void OperationCompleted() => Interlocked.Decrement(ref operacoes);
-    public void Requisicao(int mais) => Interlocked.Add(ref requisicoes, mais);
     public bool Pendente => itens.Count > 0;
 
     /// <summary>Runs what is queued until nothing is queued, running or waiting on the network for a while.</summary>
@@ -283,24 +288,33 @@ class Fila : SynchronizationContext
         for (var quieto = 0; quieto < 4 && DateTime.Now < limite;)
         {
             if (itens.TryTake(out var item, 25)) { item.Item1(item.Item2); quieto = 0; }
-            else if (requisicoes == 0 && (operacoes == 0 || aguardandoAlerta())) quieto++;
+            else if (Rede.Requisicoes == 0 && (operacoes == 0 || aguardandoAlerta())) quieto++;
             else quieto = 0;
         }
     }
 }
 
-/// <summary>The phone's network: counts the requests in flight so Executar waits for them.</summary>
-class Rede(Fila fila) : DefaultHttpClientFactory
+/// <summary>The phone's network: counts the requests in flight so Executar waits for them; in airplane
+/// mode (Desligada) no connection is made. Flurl keeps its clients, so this state is the process's.</summary>
+class Rede : DefaultHttpClientFactory
 {
-    public override HttpMessageHandler CreateMessageHandler() => new Contador(fila, base.CreateMessageHandler());
+    public static int Requisicoes;
+    public static bool Desligada;
 
-    class Contador(Fila fila, HttpMessageHandler interno) : DelegatingHandler(interno)
+    public override HttpMessageHandler CreateMessageHandler() => new Contador(base.CreateMessageHandler());
+
+    class Contador(HttpMessageHandler interno) : DelegatingHandler(interno)
     {
         protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage pedido, CancellationToken token)
         {
-            fila.Requisicao(1);
-            try { return await base.SendAsync(pedido, token); }
-            finally { fila.Requisicao(-1); }
+            Interlocked.Increment(ref Requisicoes);
+            try
+            {
+                if (Desligada)
+                    throw new HttpRequestException("sem rede", new System.Net.Sockets.SocketException((int)System.Net.Sockets.SocketError.NetworkUnreachable));
+                return await base.SendAsync(pedido, token);
+            }
+            finally { Interlocked.Decrement(ref Requisicoes); }
         }
     }
 }
