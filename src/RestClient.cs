@@ -302,6 +302,12 @@ namespace S9MobileViewApp
                     .SetQueryParam("_sfunc", login.Senha);
         }
 
+        // Answers are cached under the url without the passwords, so these are not written to storage.
+        private static string ChaveCache(this Url url)
+        {
+            return url.Clone().RemoveQueryParams("_senha", "_sfunc");
+        }
+
         public static IFlurlRequest WithCache(this IFlurlRequest fc, CacheLocalStorage cache)
         {
             CacheData cacheData = null;
@@ -316,7 +322,7 @@ namespace S9MobileViewApp
             };
             fc.Settings.BeforeCallAsync = async (q) =>
             {
-                cacheData = await cache.Get(q.FlurlRequest.Url);
+                cacheData = await cache.Get(q.FlurlRequest.Url.ChaveCache());
 
                 if (cacheData != null)
                     q.Request.Headers.Add("If-None-Match", cacheData.ETag);
@@ -328,7 +334,7 @@ namespace S9MobileViewApp
                     var novoCache = new CacheData();
                     novoCache.Value = await q.Response.Content.ReadAsStringAsync();
                     novoCache.ETag = q.Response.Headers.ETag.Tag;
-                    await cache.Set(q.FlurlRequest.Url, novoCache);
+                    await cache.Set(q.FlurlRequest.Url.ChaveCache(), novoCache);
                 }
             };
             return fc;

@@ -29,8 +29,7 @@ namespace S9MobileViewApp.Model
         public Double Valor_Ajuste { get; set; }
 
         /// <summary>
-        /// True only when the due date equals the issue date. If Data_Vencimento is set and
-        /// Data_Emissao is null, reading .Value throws.
+        /// True when the due date is later than the issue date; false when either date is missing.
         /// </summary>
         public Boolean Vencimento_Futuro
         {
@@ -38,7 +37,7 @@ namespace S9MobileViewApp.Model
             {
                 if (!Data_Vencimento.HasValue)
                     return false;
-                else if (Data_Vencimento.Value == Data_Emissao.Value)
+                else if (Data_Vencimento.Value > Data_Emissao)
                     return true;
                 else
                     return false;
@@ -88,8 +87,7 @@ namespace S9MobileViewApp.Model
                     case "O":
                         return "C. Convênio";
                     case "H":
-                        // For code "H" the label depends on Vencimento_Futuro, so Data_Emissao
-                        // must be set whenever a due date exists.
+                        // For code "H" the label depends on Vencimento_Futuro: a post-dated cheque.
                         if (Vencimento_Futuro)
                             return "Cheque pré";
                         else

@@ -46,8 +46,9 @@ namespace S9MobileViewApp.Model
         {
             get
             {
-                //coloca os Codigo_Prod_Serv nulos ou sem codigo, no final das listas
-                return (Codigo_Prod_Serv ?? string.Empty).PadLeft(20, '+');
+                //coloca os Codigo_Prod_Serv nulos ou sem codigo, no final das listas: '+' vem antes
+                //de digitos e letras, 'z' depois
+                return string.IsNullOrEmpty(Codigo_Prod_Serv) ? new string('z', 20) : Codigo_Prod_Serv.PadLeft(20, '+');
             }
         }
 

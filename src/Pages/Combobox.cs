@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 
 using Xamarin.Forms;
 using ui = Xamarin.Forms.PlatformConfiguration.iOSSpecific.Picker;
@@ -22,6 +23,10 @@ namespace S9MobileViewApp.Pages
 		{
 			SelectedIndexChanged += (o, e) =>
 			{
+				// Clearing the items for a new ItemsSource that still holds the selected item keeps
+				// it; OnItemsSourceChanged selects it again once the items are back.
+				if (SelectedIndex < 0 && Items.Count == 0 && ItemsSource != null && ItemsSource.Cast<object>().Contains(SelectedItem))
+					return;
 				if (SelectedIndex < 0 || ItemsSource == null || !ItemsSource.GetEnumerator().MoveNext())
 				{
 					SelectedItem = null;

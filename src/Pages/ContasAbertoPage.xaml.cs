@@ -26,9 +26,6 @@ namespace S9MobileViewApp.Pages
             dg.RefreshCommand = new Command(() =>
             {
                 Filtrar_Interno();
-                // Filtrar_Interno is not awaited, so the spinner is cleared as soon as the load
-                // starts, not when it ends.
-                dg.IsRefreshing = false;
             });
 
         }
@@ -62,16 +59,16 @@ namespace S9MobileViewApp.Pages
 
         async void Filtrar_Interno()
         {
-            // A non-null source means a load is still running; this guard lets only one load or
-            // page fetch run at a time. Pull-to-refresh, the button and OnAppearing all land here.
-            if (cancellationTokenSource is object)
+            // A source that is not cancelled means a load is still running; this guard lets only
+            // one load or page fetch run at a time. Pull-to-refresh, the button and OnAppearing
+            // all land here.
+            if (cancellationTokenSource != null && !cancellationTokenSource.IsCancellationRequested)
                 return;
 
+            var cancelamento = cancellationTokenSource = new CancellationTokenSource();
             try
             {
-                cancellationTokenSource = new CancellationTokenSource();
-
-                await ViewModel.Filtrar(cancellationTokenSource.Token);
+                await ViewModel.Filtrar(cancelamento.Token);
 
                 Carregou = true;
                 OnPropertyChanged(nameof(Carregou));
@@ -79,7 +76,7 @@ namespace S9MobileViewApp.Pages
             catch (Exception ex) when (ex.ExceptionPermitida())
             {
             }
-            catch (Exception) when (cancellationTokenSource.IsCancellationRequested)
+            catch (Exception) when (cancelamento.IsCancellationRequested)
             {
                 Carregou = false;
                 OnPropertyChanged(nameof(Carregou));
@@ -95,8 +92,10 @@ namespace S9MobileViewApp.Pages
             finally
             {
                 // Clearing the source in finally reopens the guard for both loads and page
-                // fetches, whatever the outcome.
-                cancellationTokenSource = null;
+                // fetches, whatever the outcome, unless a newer load has already taken it.
+                if (cancellationTokenSource == cancelamento)
+                    cancellationTokenSource = null;
+                dg.IsRefreshing = false;
             }
         }
 
@@ -111,16 +110,15 @@ namespace S9MobileViewApp.Pages
                 if (cancellationTokenSource is object)
                     return;
 
+                var cancelamento = cancellationTokenSource = new CancellationTokenSource();
                 try
                 {
-                    cancellationTokenSource = new CancellationTokenSource();
-
-                    await ViewModel.ProximaPagina(cancellationTokenSource.Token);
+                    await ViewModel.ProximaPagina(cancelamento.Token);
                 }
                 catch (Exception ex) when (ex.ExceptionPermitida())
                 {
                 }
-                catch (Exception) when (cancellationTokenSource.IsCancellationRequested)
+                catch (Exception) when (cancelamento.IsCancellationRequested)
                 {
                 }
                 catch (Exception ex) when (ex.ExceptionSemAcesso())
@@ -136,7 +134,9 @@ namespace S9MobileViewApp.Pages
                 }
                 finally
                 {
-                    cancellationTokenSource = null;
+                    if (cancellationTokenSource == cancelamento)
+                        cancellationTokenSource = null;
+                    dg.IsRefreshing = false;
                 }
             }
         }

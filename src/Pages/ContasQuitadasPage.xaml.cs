@@ -23,9 +23,6 @@ namespace S9MobileViewApp.Pages {
             dg.IsPullToRefreshEnabled = true;
             dg.RefreshCommand = new Command(() => {
                 Filtrar_Interno();
-                // Filtrar_Interno returns at its first await, so this runs as soon as loading
-                // starts rather than when it ends.
-                dg.IsRefreshing = false;
             });
         }
         protected override void OnDisappearing() {
@@ -47,14 +44,14 @@ namespace S9MobileViewApp.Pages {
         }
 
         private async void Filtrar_Interno() {
-            // A non-null token source marks a load in progress, and the same field is shared with
-            // paging, so a refresh or filter started while a page loads is ignored.
-            if (cancellationTokenSource != null) {
+            // A token source that is not cancelled marks a load in progress, and the same field is
+            // shared with paging, so a refresh or filter started while a page loads is ignored.
+            if (cancellationTokenSource != null && !cancellationTokenSource.IsCancellationRequested) {
                 return;
             }
+            var cancelamento = cancellationTokenSource = new CancellationTokenSource();
             try {
-                cancellationTokenSource = new CancellationTokenSource();
-                await ViewModel.Filtrar(cancellationTokenSource.Token);
+                await ViewModel.Filtrar(cancelamento.Token);
                 // This is set only after a successful load, so after an error OnAppearing tries
                 // again.
                 Carregou = true;
@@ -62,7 +59,7 @@ namespace S9MobileViewApp.Pages {
             }
             catch (Exception ex) when (ex.ExceptionPermitida()) {
             }
-            catch (Exception) when (cancellationTokenSource.IsCancellationRequested) {
+            catch (Exception) when (cancelamento.IsCancellationRequested) {
                 Carregou = false;
                 OnPropertyChanged(nameof(Carregou));
             }
@@ -73,8 +70,10 @@ namespace S9MobileViewApp.Pages {
                 await this.DisplayAlert(ex.Message);
             }
             finally {
-                // Clearing it even after a failure lets later loads start.
-                cancellationTokenSource = null;
+                // Clearing it even after a failure lets later loads start; a newer load keeps its own.
+                if (cancellationTokenSource == cancelamento)
+                    cancellationTokenSource = null;
+                dg.IsRefreshing = false;
             }
         }
 
@@ -91,13 +90,13 @@ namespace S9MobileViewApp.Pages {
 
                 // The busy check comes after the delay, so a load begun during those 200ms makes
                 // this call give up.
+                var cancelamento = cancellationTokenSource = new CancellationTokenSource();
                 try {
-                    cancellationTokenSource = new CancellationTokenSource();
-                    await ViewModel.ProximaPagina(cancellationTokenSource.Token);
+                    await ViewModel.ProximaPagina(cancelamento.Token);
                 }
                 catch (Exception ex) when (ex.ExceptionPermitida()) {
                 }
-                catch (Exception) when (cancellationTokenSource.IsCancellationRequested) {
+                catch (Exception) when (cancelamento.IsCancellationRequested) {
                 }
                 catch (Exception ex) when (ex.ExceptionSemAcesso()) {
                     await this.DisplayAlert("A conexão com o servidor foi perdida.");
@@ -106,7 +105,9 @@ namespace S9MobileViewApp.Pages {
                     await this.DisplayAlert(ex.Message);
                 }
                 finally {
-                    cancellationTokenSource = null;
+                    if (cancellationTokenSource == cancelamento)
+                        cancellationTokenSource = null;
+                    dg.IsRefreshing = false;
                 }
             }
         }

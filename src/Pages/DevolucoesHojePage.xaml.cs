@@ -34,11 +34,7 @@ namespace S9MobileViewApp.Pages
             BindingContext = viewModel;
 
             Lista.IsPullToRefreshEnabled = true;
-            Lista.RefreshCommand = new Command(() => { FiltrarInterno();
-                                                       // FiltrarInterno returns at its first await, so the
-                                                       // spinner is hidden without waiting for the load to
-                                                       // finish.
-                                                       Lista.IsRefreshing = false; });
+            Lista.RefreshCommand = new Command(() => { FiltrarInterno(); });
         }
 
         protected override void OnDisappearing()
@@ -66,22 +62,22 @@ namespace S9MobileViewApp.Pages
 
         private async void FiltrarInterno()
         {
-            // A non-null source means a load or page fetch is already running, so this call is
-            // dropped rather than queued; the same field gates ItemAppearing, so a refresh and a
-            // next-page fetch never overlap.
-            if (cancellationTokenSource != null) return;
+            // A source that is not cancelled means a load or page fetch is already running, so
+            // this call is dropped rather than queued; the same field gates ItemAppearing, so a
+            // refresh and a next-page fetch never overlap.
+            if (cancellationTokenSource != null && !cancellationTokenSource.IsCancellationRequested) return;
 
+            var cancelamento = cancellationTokenSource = new CancellationTokenSource();
             try
             {
-                cancellationTokenSource = new CancellationTokenSource();
-                await ViewModel.Filtrar(cancellationTokenSource.Token);
+                await ViewModel.Filtrar(cancelamento.Token);
                 Carregou = true;
                 OnPropertyChanged(nameof(Carregou));
             }
             catch (Exception ex) when (ex.ExceptionPermitida())
             {
             }
-            catch (Exception) when (cancellationTokenSource.IsCancellationRequested)
+            catch (Exception) when (cancelamento.IsCancellationRequested)
             {
                 // A load cancelled by leaving the page is marked as not loaded, so OnAppearing
                 // retries it when the page shows again.
@@ -100,8 +96,10 @@ namespace S9MobileViewApp.Pages
             {
                 // Clearing the source here, on every outcome, is what lets the next refresh or
                 // page fetch start; leaving it set would block loading for the rest of the page's
-                // life.
-                cancellationTokenSource = null;
+                // life. A newer load that has already taken it keeps it.
+                if (cancellationTokenSource == cancelamento)
+                    cancellationTokenSource = null;
+                Lista.IsRefreshing = false;
             }
         }
 
@@ -133,15 +131,15 @@ namespace S9MobileViewApp.Pages
 
                 if (cancellationTokenSource != null) return;
 
+                var cancelamento = cancellationTokenSource = new CancellationTokenSource();
                 try
                 {
-                    cancellationTokenSource = new CancellationTokenSource();
-                    await ViewModel.ProximaPagina(cancellationTokenSource.Token);
+                    await ViewModel.ProximaPagina(cancelamento.Token);
                 }
                 catch (Exception ex) when (ex.ExceptionPermitida())
                 {
                 }
-                catch (Exception) when (cancellationTokenSource.IsCancellationRequested)
+                catch (Exception) when (cancelamento.IsCancellationRequested)
                 {
                 }
                 catch (Exception ex) when (ex.ExceptionSemAcesso())
@@ -154,7 +152,9 @@ namespace S9MobileViewApp.Pages
                 }
                 finally
                 {
-                    cancellationTokenSource = null;
+                    if (cancellationTokenSource == cancelamento)
+                        cancellationTokenSource = null;
+                    Lista.IsRefreshing = false;
                 }
             }
         }

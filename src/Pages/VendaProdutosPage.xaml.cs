@@ -51,19 +51,19 @@ namespace S9MobileViewApp.Pages
         {
             base.OnAppearing();
             // Loads once; a load cancelled by leaving the page leaves Carregou false.
-            if (Carregou || cancellationTokenSource != null) return;
+            if (Carregou || cancellationTokenSource?.IsCancellationRequested == false) return;
 
+            var cancelamento = cancellationTokenSource = new CancellationTokenSource();
             try
             {
-                cancellationTokenSource = new CancellationTokenSource();
-                await ViewModel.Filtrar(cancellationTokenSource.Token);
+                await ViewModel.Filtrar(cancelamento.Token);
                 Carregou = true;
                 OnPropertyChanged(nameof(Carregou));
             }
             catch (Exception ex) when (ex.ExceptionPermitida())
             {
             }
-            catch (Exception) when (cancellationTokenSource.IsCancellationRequested)
+            catch (Exception) when (cancelamento.IsCancellationRequested)
             {
             }
             catch (Exception ex) when (ex.ExceptionSemAcesso())
@@ -76,7 +76,8 @@ namespace S9MobileViewApp.Pages
             }
             finally
             {
-                cancellationTokenSource = null;
+                if (cancellationTokenSource == cancelamento)
+                    cancellationTokenSource = null;
             }
         }
 

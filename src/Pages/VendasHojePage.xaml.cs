@@ -21,7 +21,7 @@ namespace S9MobileViewApp.Pages
 
         /// <summary>
         /// Non-null only while a load or next-page fetch is running; doubles as the busy flag so
-        /// only one request is in flight at a time.
+        /// only one request is in flight at a time; a cancelled load no longer blocks a new one.
         /// </summary>
         private CancellationTokenSource cancellationTokenSource = null;
 
@@ -41,9 +41,6 @@ namespace S9MobileViewApp.Pages
             () =>
             {
                 this.FiltrarInterno();
-                // FiltrarInterno is async void and returns at its first await, so the spinner is
-                // hidden before the data arrives.
-                Lista.IsRefreshing = false;
             });
         }
 
@@ -77,13 +74,13 @@ namespace S9MobileViewApp.Pages
         private async void FiltrarInterno()
         {
             // A second refresh or scroll during a running load is dropped, not queued.
-            if (cancellationTokenSource != null)
+            if (cancellationTokenSource != null && !cancellationTokenSource.IsCancellationRequested)
                 return;
 
+            var cancelamento = cancellationTokenSource = new CancellationTokenSource();
             try
             {
-                cancellationTokenSource = new CancellationTokenSource();
-                await ViewModel.Filtrar(cancellationTokenSource.Token);
+                await ViewModel.Filtrar(cancelamento.Token);
                 Carregou = true;
 
                 this.OnPropertyChanged("Carregou");
@@ -91,7 +88,7 @@ namespace S9MobileViewApp.Pages
             catch (Exception ex) when (ex.ExceptionPermitida())
             {
             }
-            catch (Exception ex) when (cancellationTokenSource.IsCancellationRequested)
+            catch (Exception ex) when (cancelamento.IsCancellationRequested)
             {
                 Carregou = false;
                 this.OnPropertyChanged("Carregou");
@@ -109,8 +106,10 @@ namespace S9MobileViewApp.Pages
             finally
             {
                 // Cleared on every exit path, including alerts and cancellation, so later loads
-                // are never blocked.
-                cancellationTokenSource = null;
+                // are never blocked; a newer load that has already taken it keeps it.
+                if (cancellationTokenSource == cancelamento)
+                    cancellationTokenSource = null;
+                Lista.IsRefreshing = false;
             }
         }
 
@@ -160,15 +159,15 @@ namespace S9MobileViewApp.Pages
                 if (cancellationTokenSource != null)
                     return;
 
+                var cancelamento = cancellationTokenSource = new CancellationTokenSource();
                 try
                 {
-                    cancellationTokenSource = new CancellationTokenSource();
-					await ViewModel.ProximaPagina(cancellationTokenSource.Token);
+					await ViewModel.ProximaPagina(cancelamento.Token);
                 }
                 catch (Exception ex) when (ex.ExceptionPermitida())
                 {
                 }
-                catch (Exception ex) when (cancellationTokenSource.IsCancellationRequested)
+                catch (Exception ex) when (cancelamento.IsCancellationRequested)
                 {
                 }
                 catch (Exception ex) when (ex.ExceptionSemAcesso())
@@ -183,7 +182,9 @@ namespace S9MobileViewApp.Pages
                 }
                 finally
                 {
-                    cancellationTokenSource = null;
+                    if (cancellationTokenSource == cancelamento)
+                        cancellationTokenSource = null;
+                    Lista.IsRefreshing = false;
                 }
             }
         }

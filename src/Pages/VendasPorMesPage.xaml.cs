@@ -52,7 +52,6 @@ namespace S9MobileViewApp.Pages
 			this.dg.RefreshCommand = new Command(delegate()
 			{
 				this.Filtrar_Interno();
-				this.dg.IsRefreshing = false;
 			});
 		}
 
@@ -84,21 +83,21 @@ namespace S9MobileViewApp.Pages
 
 		private async void Filtrar_Interno()
 		{
-			if (this.cancellationTokenSource != null)
+			if (this.cancellationTokenSource != null && !this.cancellationTokenSource.IsCancellationRequested)
 			{
 				return;
 			}
+			var cancelamento = this.cancellationTokenSource = new CancellationTokenSource();
 			try
 			{
-				this.cancellationTokenSource = new CancellationTokenSource();
-				await this.ViewModel.Filtrar(this.cancellationTokenSource.Token);
+				await this.ViewModel.Filtrar(cancelamento.Token);
 				this.Carregou = true;
 				this.OnPropertyChanged("Carregou");
 			}
 			catch(Exception exception) when(exception.ExceptionPermitida())
 			{
 			}
-			catch when(this.cancellationTokenSource.IsCancellationRequested)
+			catch when(cancelamento.IsCancellationRequested)
 			{
 				this.Carregou = false;
 				this.OnPropertyChanged("Carregou");
@@ -113,7 +112,9 @@ namespace S9MobileViewApp.Pages
 			}
 			finally
 			{
-				this.cancellationTokenSource = null;
+				if (this.cancellationTokenSource == cancelamento)
+					this.cancellationTokenSource = null;
+				this.dg.IsRefreshing = false;
 			}
 		}
 

@@ -35,9 +35,6 @@ namespace S9MobileViewApp.Pages
             dg.RefreshCommand = new Command(() =>
             {
                 Filtrar_Interno();
-                // Filtrar_Interno is not awaited, so the spinner is cleared as soon as the load
-                // starts, not when it finishes.
-                dg.IsRefreshing = false;
             });
         }
 
@@ -74,18 +71,18 @@ namespace S9MobileViewApp.Pages
             // A load already in progress makes this call return, so pull-to-refresh, the button
             // and OnAppearing never start a second concurrent Filtrar; the dates above are still
             // reset to today.
-            if (cancellationTokenSource != null) { return; }
+            if (cancellationTokenSource != null && !cancellationTokenSource.IsCancellationRequested) { return; }
+            var cancelamento = cancellationTokenSource = new CancellationTokenSource();
             try
             {
-                cancellationTokenSource = new CancellationTokenSource();
-                await ViewModel.Filtrar(cancellationTokenSource.Token);
+                await ViewModel.Filtrar(cancelamento.Token);
                 Carregou = true;
                 OnPropertyChanged(nameof(Carregou));
             }
             catch (Exception ex) when (ex.ExceptionPermitida())
             {
             }
-            catch when (cancellationTokenSource.IsCancellationRequested)
+            catch when (cancelamento.IsCancellationRequested)
             {
                 Carregou = false;
                 OnPropertyChanged(nameof(Carregou));
@@ -102,7 +99,9 @@ namespace S9MobileViewApp.Pages
             {
                 // Clearing the source in finally is what lets the next call through the guard
                 // above; a cancel after this point has nothing to cancel.
-                cancellationTokenSource = null;
+                if (cancellationTokenSource == cancelamento)
+                    cancellationTokenSource = null;
+                dg.IsRefreshing = false;
             }
         }
 

@@ -17,8 +17,8 @@ namespace S9MobileViewApp.Pages
     public class VendasPorProdutosSemanaPage : ContentPage, IPageListaGrafico
     {
         /// <summary>
-        /// Set while a load runs: Filtrar_Interno starts no second load meanwhile, and
-        /// OnDisappearing cancels it.
+        /// Set while a load runs: Filtrar_Interno starts no second load meanwhile unless it was
+        /// cancelled, and OnDisappearing cancels it.
         /// </summary>
         private CancellationTokenSource cancellationTokenSource;
 
@@ -40,9 +40,6 @@ namespace S9MobileViewApp.Pages
             dg.RefreshCommand = new Command(() =>
             {
                 Filtrar_Interno();
-                // Clears the spinner right away, because Filtrar_Interno is async void and cannot
-                // be awaited.
-                dg.IsRefreshing = false;
             });
         }
 
@@ -78,18 +75,18 @@ namespace S9MobileViewApp.Pages
         {
             // A load already in progress makes this call return, so the branch picker, which fires
             // Filtrar when the view model sets Filial during the first load, does not cancel it.
-            if (cancellationTokenSource != null) { return; }
+            if (cancellationTokenSource != null && !cancellationTokenSource.IsCancellationRequested) { return; }
+            var cancelamento = cancellationTokenSource = new CancellationTokenSource();
             try
             {
-                cancellationTokenSource = new CancellationTokenSource();
-                await ViewModel.Filtrar(cancellationTokenSource.Token);
+                await ViewModel.Filtrar(cancelamento.Token);
                 Carregou = true;
                 OnPropertyChanged(nameof(Carregou));
             }
             catch (Exception ex) when (ex.ExceptionPermitida())
             {
             }
-            catch when (cancellationTokenSource.IsCancellationRequested)
+            catch when (cancelamento.IsCancellationRequested)
             {
                 // A cancelled load is not shown as an error and is retried on the next appearance.
             }
@@ -103,7 +100,9 @@ namespace S9MobileViewApp.Pages
             }
             finally
             {
-                cancellationTokenSource = null;
+                if (cancellationTokenSource == cancelamento)
+                    cancellationTokenSource = null;
+                dg.IsRefreshing = false;
             }
 
         }

@@ -39,9 +39,6 @@ namespace S9MobileViewApp.Pages
             dg.RefreshCommand = new Command(() =>
             {
                 Filtrar_Interno();
-                // Filtrar_Interno is not awaited, so the pull indicator is cleared as soon as the
-                // load starts, not when it ends.
-                dg.IsRefreshing = false;
             });
         }
 
@@ -70,20 +67,20 @@ namespace S9MobileViewApp.Pages
 
         private async void Filtrar_Interno()
         {
-            // A non-null token source means a load is in flight, so a second refresh (pull, tap or
-            // reappearing) is ignored rather than run in parallel.
-            if (cancellationTokenSource != null) return;
+            // A token source that is not cancelled means a load is in flight, so a second refresh
+            // (pull, tap or reappearing) is ignored rather than run in parallel.
+            if (cancellationTokenSource != null && !cancellationTokenSource.IsCancellationRequested) return;
+            var cancelamento = cancellationTokenSource = new CancellationTokenSource();
             try
             {
-                cancellationTokenSource = new CancellationTokenSource();
-                await ViewModel.Filtrar(cancellationTokenSource.Token);
+                await ViewModel.Filtrar(cancelamento.Token);
 
                 Carregou = true;
                 OnPropertyChanged(nameof(Carregou));
             }
             catch (Exception ex) when (ex.ExceptionPermitida())
             { }
-            catch (Exception cancelEx) when (cancellationTokenSource.IsCancellationRequested)
+            catch (Exception cancelEx) when (cancelamento.IsCancellationRequested)
             {
                 Carregou = false;
                 OnPropertyChanged(nameof(Carregou));
@@ -99,8 +96,10 @@ namespace S9MobileViewApp.Pages
             finally
             {
                 // Cleared on every outcome so the next refresh is accepted; if this were skipped,
-                // the guard above would block all later loads.
-                cancellationTokenSource = null;
+                // the guard above would block all later loads. A newer load keeps its own.
+                if (cancellationTokenSource == cancelamento)
+                    cancellationTokenSource = null;
+                dg.IsRefreshing = false;
             }
         }
 

@@ -36,7 +36,6 @@ namespace S9MobileViewApp.Pages
             dg.RefreshCommand = new Command(() =>
             {
                 this.Filtrar_Interno();
-                dg.IsRefreshing = false;
             });
         }
 
@@ -72,16 +71,15 @@ namespace S9MobileViewApp.Pages
             this.ViewModel.DataFinal = DateTime.Now.Date; 
 
             // JÁ ESTÁ CONSULTANDO, SAI
-            if (this.cancellationTokenSource != null) 
+            if (this.cancellationTokenSource != null && !this.cancellationTokenSource.IsCancellationRequested) 
             {
                 return;
             }
 
+            var cancelamento = this.cancellationTokenSource = new CancellationTokenSource();
             try
             {
-                this.cancellationTokenSource = new CancellationTokenSource();
-
-                await this.ViewModel.Filtrar(this.cancellationTokenSource.Token);
+                await this.ViewModel.Filtrar(cancelamento.Token);
 
                 this.Carregou = true;
                 this.OnPropertyChanged("Carregou");
@@ -90,7 +88,7 @@ namespace S9MobileViewApp.Pages
             {
               // PASSA
             }
-            catch (Exception) when (this.cancellationTokenSource.IsCancellationRequested)
+            catch (Exception) when (cancelamento.IsCancellationRequested)
             {
                 this.Carregou = false;
                 this.OnPropertyChanged("Carregou");
@@ -105,7 +103,9 @@ namespace S9MobileViewApp.Pages
             }
             finally
             {
-                this.cancellationTokenSource = null;
+                if (this.cancellationTokenSource == cancelamento)
+                    this.cancellationTokenSource = null;
+                this.dg.IsRefreshing = false;
             }
          }
 

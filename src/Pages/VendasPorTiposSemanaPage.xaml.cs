@@ -36,9 +36,6 @@ namespace S9MobileViewApp.Pages
             dg.RefreshCommand = new Command(() =>
             {
                 Filtrar_Interno();
-                // Filtrar_Interno is async void and is not awaited, so the spinner is cleared
-                // before loading finishes.
-                dg.IsRefreshing = false;
             });
         }
 
@@ -60,18 +57,17 @@ namespace S9MobileViewApp.Pages
         async void Filtrar_Interno()
         {
             // JÁ ESTÁ CONSULTANDO, SAI
-            if (this.cancellationTokenSource != null) 
+            if (this.cancellationTokenSource != null && !this.cancellationTokenSource.IsCancellationRequested) 
             {
                 return;
             }
 
+            // A new source is made for each load, so OnDisappearing cancels only the most
+            // recent one.
+            var cancelamento = this.cancellationTokenSource = new CancellationTokenSource();
             try
             {
-                // A new source is made for each load, so OnDisappearing cancels only the most
-                // recent one.
-                this.cancellationTokenSource = new CancellationTokenSource();
-
-                await this.ViewModel.Filtrar(this.cancellationTokenSource.Token);
+                await this.ViewModel.Filtrar(cancelamento.Token);
 
                 this.Carregou = true;
                 this.OnPropertyChanged("Carregou");
@@ -80,7 +76,7 @@ namespace S9MobileViewApp.Pages
             {
               // PASSA
             }
-            catch (Exception) when (this.cancellationTokenSource.IsCancellationRequested)
+            catch (Exception) when (cancelamento.IsCancellationRequested)
             {
                 this.Carregou = false;
                 this.OnPropertyChanged("Carregou");
@@ -95,7 +91,9 @@ namespace S9MobileViewApp.Pages
             }
             finally
             {
-                this.cancellationTokenSource = null;
+                if (this.cancellationTokenSource == cancelamento)
+                    this.cancellationTokenSource = null;
+                this.dg.IsRefreshing = false;
             }
         }
 
@@ -144,11 +142,9 @@ namespace S9MobileViewApp.Pages
             {
                 return new DataTemplate(() =>
                 {
-                    // The outer grid has a single 20-unit row, while gridCabecalho inside it asks
-                    // for 50. What shows of the cell therefore depends on HasUnevenRows and on how
-                    // the platform measures it.
+                    // The outer grid's single row takes the 50 units gridCabecalho asks for.
                     var gridNome = new Grid { VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.FillAndExpand };
-                    gridNome.RowDefinitions.Add(new RowDefinition { Height = 20 });
+                    gridNome.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
                     gridNome.BackgroundColor = Color.FromHex("233040");
 
                     // gridImg goes into the same cell as gridCabecalho and is added after it, so

@@ -34,16 +34,13 @@ namespace S9MobileViewApp.ViewModel
         }
 
         /// <summary>
-        /// Loads the branches the first time. The Combobox writes null back to Filial when its
-        /// items are replaced, so the chosen one is set again.
+        /// Loads the branches the first time.
         /// </summary>
         protected async Task CarregarFiliais(CancellationToken cancellationToken)
         {
             if (Filiais != null)
                 return;
-            var selecionada = Filial;
             Filiais = new[] { Model.Filiais.Todas }.Concat(await rest.GetFiliais(cancellationToken)).ToList();
-            Filial = selecionada;
         }
     }
 

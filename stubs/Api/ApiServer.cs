@@ -277,7 +277,7 @@ public static class ApiServer
         {
             c.Serie, c.Ordem, Ordem_Filial = f.Ordem, Codigo_Filial = f.Codigo, Nome_Filial = f.Nome,
             c.Codigo_Cli_For, c.Nome_Cli_For,
-            Data_Vencimento = Dados.Data(c.Vencimento), Data_Emissao = Dados.Data(c.Emissao),
+            Data_Vencimento = Dados.Data(c.Vencimento), Data_Emissao = c.Emissao.HasValue ? Dados.Data(c.Emissao.Value) : (DateTime?)null,
             Data_Quitacao = c.Quitacao.HasValue ? Dados.Data(c.Quitacao.Value) : (DateTime?)null,
             c.Pagar_Receber, Situacao = c.Quitacao.HasValue ? "Q" : "A", c.Tipo_Conta, c.Descricao,
             c.Valor_Quitado, c.Valor_Base, c.Valor_Desconto, c.Valor_Multa, c.Valor_Juros, c.Valor_Protesto, c.Valor_Ajuste,

@@ -132,7 +132,8 @@ public class Conta
     public string Descricao { get; set; }
     public long Codigo_Cli_For { get; set; }
     public string Nome_Cli_For { get; set; }
-    public int Emissao { get; set; }
+    /// <summary>Day it was issued; null when unknown.</summary>
+    public int? Emissao { get; set; }
     public int Vencimento { get; set; }
     /// <summary>Day it was settled; null while open.</summary>
     public int? Quitacao { get; set; }

@@ -2,6 +2,7 @@ using System.Linq;
 using S9MobileViewApp.Collections;
 using S9MobileViewApp.Converters;
 using S9MobileViewApp.Model;
+using S9MobileViewApp.Pages;
 using Xunit;
 
 namespace S9MobileViewApp.Tests
@@ -18,6 +19,22 @@ namespace S9MobileViewApp.Tests
 
             Assert.Equal(new[] { "Centro", "Norte" }, lista.Select(g => g.Key));
             Assert.Equal(new[] { 1, 3 }, lista[0].Select(m => m.Sequencia));
+        }
+
+        class Escolha { public Filiais Filial { get; set; } }
+
+        [Fact]
+        public void ComboboxMantemAEscolhaQuandoAListaNovaAContem()
+        {
+            var escolha = new Escolha { Filial = new Filiais { Ordem = 2 } };
+            var combo = new Combobox { BindingContext = escolha };
+            combo.SetBinding(Combobox.SelectedItemProperty, new Xamarin.Forms.Binding("Filial"));
+            combo.ItemsSource = new[] { Filiais.Todas, new Filiais { Codigo = 2, Nome = "Centro", Ordem = 2 } };
+            Assert.Equal("2 - Centro", combo.Items[combo.SelectedIndex]);
+
+            combo.ItemsSource = new[] { Filiais.Todas, new Filiais { Codigo = 1, Nome = "Matriz", Ordem = 1 }, new Filiais { Codigo = 2, Nome = "Centro", Ordem = 2 } };
+            Assert.Equal(2, escolha.Filial?.Ordem);
+            Assert.Equal("2 - Centro", combo.Items[combo.SelectedIndex]);
         }
 
         [Fact]

@@ -138,11 +138,33 @@ namespace S9MobileViewApp.Tests
             ConfereRodape(tela, itens);
         }
 
+        /// <summary>Opens a report with no network (its load fails), then, in one turn of the main
+        /// thread, shows it again (a new load starts), leaves it (that load is cancelled) and comes back.</summary>
+        static string VoltaDuranteCargaCancelada(Telefone t, string relatorio)
+        {
+            t.Executar("aviao");
+            t.Executar("tocar " + relatorio);
+            t.Executar("responder Ok");
+            t.Executar("aviao");
+            var raiz = Xamarin.Forms.Application.Current.MainPage;
+            var pagina = ((Xamarin.Forms.NavigationPage)((Xamarin.Forms.FlyoutPage)(raiz.Navigation.ModalStack.LastOrDefault() ?? raiz)).Detail).CurrentPage;
+            Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
+            {
+                pagina.SendDisappearing();
+                pagina.SendAppearing();
+                pagina.SendDisappearing();
+                pagina.SendAppearing();
+            });
+            var tela = Tela(t, "tela");
+            Assert.DoesNotContain("ALERTA", tela);
+            return tela;
+        }
+
         [Fact]
         public void VendasPorTiposHojeESemanaPorTipoEFilialComGrafico()
         {
             var t = Abrir();
-            var tela = Tela(t, "tocar Vendas por Tipo");
+            var tela = VoltaDuranteCargaCancelada(t, "Vendas por Tipo");
             Assert.Contains("▾ Todas as Filiais\n ▾ Classe\n", tela);
             ConfereTipos(tela, 0, 0, 0, p => (p.Codigo_Classe, p.Nome_Classe));
             ConfereTipos(Tela(t, "escolher Classe = Família"), 0, 0, 0, p => (p.Codigo_Familia, p.Nome_Familia));
@@ -221,6 +243,11 @@ namespace S9MobileViewApp.Tests
             for (var n = 1; n <= 55; n++)
                 Loja.Contas.Add(new Conta { Ordem = 100 + n, Filial = 1, Serie = "C", Pagar_Receber = "P", Tipo_Conta = "B",
                     Descricao = "Parcela " + n, Nome_Cli_For = "Fornecedor", Emissao = -1, Vencimento = 0, Valor_Base = 10 });
+            // Cheques: one post-dated, one with no issue date.
+            Loja.Contas.Add(new Conta { Ordem = 200, Filial = 2, Serie = "H", Pagar_Receber = "R", Tipo_Conta = "H",
+                Descricao = "Pre-datado", Nome_Cli_For = "Cliente", Emissao = -1, Vencimento = 0, Valor_Base = 10 });
+            Loja.Contas.Add(new Conta { Ordem = 201, Filial = 2, Serie = "H", Pagar_Receber = "R", Tipo_Conta = "H",
+                Descricao = "Sem emissao", Nome_Cli_For = "Cliente", Emissao = null, Vencimento = 0, Valor_Base = 10 });
             Sessao.Logar(t);
 
             var tela = Tela(t, "tocar Contas em Aberto Semana");
@@ -230,7 +257,12 @@ namespace S9MobileViewApp.Tests
             ConfereContas(Tela(t, "fim"), "P", 0, false);
 
             ConfereContas(Tela(t, "escolher A Pagar = A Receber"), "R", 0, false);
-            ConfereContas(Tela(t, "escolher Todas as Filiais = 2 - Centro"), "R", 2, false);
+            tela = Tela(t, "escolher Todas as Filiais = 2 - Centro");
+            ConfereContas(tela, "R", 2, false);
+            var linhas = tela.Split('\n');
+            Assert.Contains("Cheque pré", linhas.Single(l => l.Contains(". Pre-datado |")));
+            Assert.DoesNotContain("Cheque pré", linhas.Single(l => l.Contains(". Sem emissao |")));
+            Assert.Contains("Cheque", linhas.Single(l => l.Contains(". Sem emissao |")));
 
             t.Executar("voltar");
             tela = Tela(t, "tocar Contas Quitadas Hoje");

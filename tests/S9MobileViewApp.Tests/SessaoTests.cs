@@ -173,6 +173,10 @@ namespace S9MobileViewApp.Tests
             Assert.Equal("56", Apos(tela, "Venda(s)"));
             Assert.Equal("2,290.90", Apos(tela, "Valor (R$)"));
             Assert.Contains("Última sincronização\n02/01/2030 03:04", telefone.Executar("menu"));
+            var cache = System.IO.File.ReadAllText(System.IO.Path.Combine(PCLStorage.FileSystem.Current.LocalStorage.Path, "cache.json"));
+            Assert.Contains("_cfunc=1", cache);
+            Assert.DoesNotContain("_senha", cache);
+            Assert.DoesNotContain("_sfunc", cache);
 
             Sessao.Api.Dados.Empresas[0].Movimentos.RemoveAll(m => m.Sequencia == 1001);
             telefone.Executar("tocar Vendas Hoje");
