@@ -157,9 +157,9 @@ namespace S9MobileViewApp.Pages
             ConverterSeIgual visivelSeIgual = new ConverterSeIgual();
             object zero = 0;
 
-            DataTemplate templateTablet = new DataTemplate(new cx().LoadDataTemplate);
+            DataTemplate templateTablet = new DataTemplate(new ContaAbertaTabletTemplate().LoadDataTemplate);
             DataTemplate templateDesktop = new DataTemplate(new ContaAbertaTemplate().LoadDataTemplate);
-            DataTemplate templateCelular = new DataTemplate(new cz().LoadDataTemplate);
+            DataTemplate templateCelular = new DataTemplate(new ContaAbertaCelularTemplate().LoadDataTemplate);
 
             this.Resources = new ResourceDictionary
             {
@@ -451,7 +451,7 @@ namespace S9MobileViewApp.Pages
             this.Content = gridPrincipal;
         }
 
-		private sealed partial class cz
+		private sealed partial class ContaAbertaCelularTemplate
 		{
 			/// <summary>
 			/// Builds one list row as a ViewCell; every label is bound to the row's bill item, so
@@ -459,90 +459,90 @@ namespace S9MobileViewApp.Pages
 			/// </summary>
 			internal object LoadDataTemplate()
 			{
-				Grid grid6 = new Grid();
-				grid6.Margin = new Thickness(5.0, 0.0);
-				grid6.RowDefinitions.Add(new RowDefinition());
+				Grid gridCelula = new Grid();
+				gridCelula.Margin = new Thickness(5.0, 0.0);
+				gridCelula.RowDefinitions.Add(new RowDefinition());
 				// The second row is fixed at 1 unit high and holds only the white divider drawn
 				// below the content.
-				grid6.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1) });
+				gridCelula.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1) });
 				// The Auto column is sized by the 2-unit colour strip; the content takes the rest
 				// of the width.
-				grid6.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
-				grid6.ColumnDefinitions.Add(new ColumnDefinition());
+				gridCelula.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+				gridCelula.ColumnDefinitions.Add(new ColumnDefinition());
 
-				Grid grid = new Grid();
+				Grid barraCor = new Grid();
 				// The same Tipo_Conta_Cores value colours both this strip and the type label text,
 				// so a bill's strip and label always share one colour.
-				grid.SetBinding(VisualElement.BackgroundColorProperty, "Tipo_Conta_Cores");
-				grid.WidthRequest = 2.0;
+				barraCor.SetBinding(VisualElement.BackgroundColorProperty, "Tipo_Conta_Cores");
+				barraCor.WidthRequest = 2.0;
 				// The negative left and bottom margins pull the colour strip past the row's 5-unit
 				// side padding and down over the gap below, so it runs to the row edge.
-				grid.Margin = new Thickness(-5.0, 0.0, 0.0, -8.0);
-				grid6.Children.Add(grid);
+				barraCor.Margin = new Thickness(-5.0, 0.0, 0.0, -8.0);
+				gridCelula.Children.Add(barraCor);
 
-				Grid grid4 = new Grid();
+				Grid gridConteudo = new Grid();
 				// The top margin of 9 sets the gap between the divider above and this row's
 				// description.
-				grid4.Margin = new Thickness(0.0, 9.0, 0.0, 0.0);
-				Grid.SetColumn(grid4, 1);
-				grid4.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
-				grid4.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
-				grid4.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+				gridConteudo.Margin = new Thickness(0.0, 9.0, 0.0, 0.0);
+				Grid.SetColumn(gridConteudo, 1);
+				gridConteudo.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+				gridConteudo.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+				gridConteudo.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
 
-				StackLayout stackLayout = new StackLayout();
-				stackLayout.Orientation = StackOrientation.Horizontal;
-				stackLayout.HorizontalOptions = LayoutOptions.Start;
-				stackLayout.Margin = new Thickness(0.0, 0.0, 0.0, 0.0);
-				stackLayout.VerticalOptions = LayoutOptions.Start;
+				StackLayout stackDescricao = new StackLayout();
+				stackDescricao.Orientation = StackOrientation.Horizontal;
+				stackDescricao.HorizontalOptions = LayoutOptions.Start;
+				stackDescricao.Margin = new Thickness(0.0, 0.0, 0.0, 0.0);
+				stackDescricao.VerticalOptions = LayoutOptions.Start;
 
-				Label label = new Label();
-				label.SetBinding(Label.TextProperty, "Descricao");
-				label.VerticalTextAlignment = TextAlignment.Start;
-				label.TextColor = new Color(0.2, 0.2, 0.2, 1.0);
-				label.HorizontalTextAlignment = TextAlignment.Start;
-				label.LineBreakMode = LineBreakMode.WordWrap;
-				label.VerticalOptions = LayoutOptions.Center;
-				label.HorizontalOptions = LayoutOptions.Start;
-				label.FontSize = 12;
-				stackLayout.Children.Add(label);
-				grid4.Children.Add(stackLayout);
+				Label labelDescricao = new Label();
+				labelDescricao.SetBinding(Label.TextProperty, "Descricao");
+				labelDescricao.VerticalTextAlignment = TextAlignment.Start;
+				labelDescricao.TextColor = new Color(0.2, 0.2, 0.2, 1.0);
+				labelDescricao.HorizontalTextAlignment = TextAlignment.Start;
+				labelDescricao.LineBreakMode = LineBreakMode.WordWrap;
+				labelDescricao.VerticalOptions = LayoutOptions.Center;
+				labelDescricao.HorizontalOptions = LayoutOptions.Start;
+				labelDescricao.FontSize = 12;
+				stackDescricao.Children.Add(labelDescricao);
+				gridConteudo.Children.Add(stackDescricao);
 
-				Grid grid5 = new Grid();
-				Grid.SetRow(grid5, 1);
-				grid5.Margin = new Thickness(0.0, 0.0, 0.0, 0.0);
-				grid5.ColumnDefinitions.Add(new ColumnDefinition());
-				grid5.ColumnDefinitions.Add(new ColumnDefinition());
+				Grid gridDetalhes = new Grid();
+				Grid.SetRow(gridDetalhes, 1);
+				gridDetalhes.Margin = new Thickness(0.0, 0.0, 0.0, 0.0);
+				gridDetalhes.ColumnDefinitions.Add(new ColumnDefinition());
+				gridDetalhes.ColumnDefinitions.Add(new ColumnDefinition());
 
-				StackLayout stackLayout4 = new StackLayout();
-				stackLayout4.Orientation = StackOrientation.Horizontal;
-				Grid.SetColumn(stackLayout4, 0);
-				stackLayout4.HorizontalOptions = LayoutOptions.Start;
+				StackLayout stackNome = new StackLayout();
+				stackNome.Orientation = StackOrientation.Horizontal;
+				Grid.SetColumn(stackNome, 0);
+				stackNome.HorizontalOptions = LayoutOptions.Start;
 
-				Label label2 = new Label();
-				label2.SetBinding(Label.TextProperty, "Nome_Cli_For");
-				label2.VerticalTextAlignment = TextAlignment.Center;
-				label2.TextColor = new Color(0.2, 0.41176470588235292, 0.11764705882352941, 1.0);
-				label2.HorizontalTextAlignment = TextAlignment.Start;
-				label2.FontSize = 12;
-				stackLayout4.Children.Add(label2);
-				grid5.Children.Add(stackLayout4);
+				Label labelNome = new Label();
+				labelNome.SetBinding(Label.TextProperty, "Nome_Cli_For");
+				labelNome.VerticalTextAlignment = TextAlignment.Center;
+				labelNome.TextColor = new Color(0.2, 0.41176470588235292, 0.11764705882352941, 1.0);
+				labelNome.HorizontalTextAlignment = TextAlignment.Start;
+				labelNome.FontSize = 12;
+				stackNome.Children.Add(labelNome);
+				gridDetalhes.Children.Add(stackNome);
 
-				StackLayout stackLayout3 = new StackLayout();
-				stackLayout3.Orientation = StackOrientation.Vertical;
-				Grid.SetColumn(stackLayout3, 1);
-				stackLayout3.HorizontalOptions = LayoutOptions.End;
-				stackLayout3.Margin = new Thickness(0.0, 0.0, 0.0, 0.0);
-				stackLayout3.VerticalOptions = LayoutOptions.End;
+				StackLayout stackValores = new StackLayout();
+				stackValores.Orientation = StackOrientation.Vertical;
+				Grid.SetColumn(stackValores, 1);
+				stackValores.HorizontalOptions = LayoutOptions.End;
+				stackValores.Margin = new Thickness(0.0, 0.0, 0.0, 0.0);
+				stackValores.VerticalOptions = LayoutOptions.End;
 
-				Label label3 = new Label();
-				label3.SetBinding(Label.TextProperty, "Tipo_Conta_Formatada");
-				label3.VerticalTextAlignment = TextAlignment.Center;
-				label3.SetBinding(Label.TextColorProperty, "Tipo_Conta_Cores");
-				label3.HorizontalTextAlignment = TextAlignment.End;
-				label3.LineBreakMode = LineBreakMode.WordWrap;
-				label3.VerticalOptions = LayoutOptions.Center;
-				label3.HorizontalOptions = LayoutOptions.End;
-				label3.FontSize = 12;
+				Label labelTipoConta = new Label();
+				labelTipoConta.SetBinding(Label.TextProperty, "Tipo_Conta_Formatada");
+				labelTipoConta.VerticalTextAlignment = TextAlignment.Center;
+				labelTipoConta.SetBinding(Label.TextColorProperty, "Tipo_Conta_Cores");
+				labelTipoConta.HorizontalTextAlignment = TextAlignment.End;
+				labelTipoConta.LineBreakMode = LineBreakMode.WordWrap;
+				labelTipoConta.VerticalOptions = LayoutOptions.Center;
+				labelTipoConta.HorizontalOptions = LayoutOptions.End;
+				labelTipoConta.FontSize = 12;
 				// The type label is shown only for receivables: the converter compares
 				// Pagar_Receber with the parameter "R" and returns ValorTrue or ValorFalse, which
 				// IsVisible takes as true or false.
@@ -553,58 +553,58 @@ namespace S9MobileViewApp.Pages
 				binding.Path = "Pagar_Receber";
 				binding.ConverterParameter = "R";
 				binding.Converter = converterComparaValor;
-				label3.SetBinding(VisualElement.IsVisibleProperty, binding);
-				stackLayout3.Children.Add(label3);
+				labelTipoConta.SetBinding(VisualElement.IsVisibleProperty, binding);
+				stackValores.Children.Add(labelTipoConta);
 
-				StackLayout stackLayout2 = new StackLayout();
-				stackLayout2.Orientation = StackOrientation.Horizontal;
-				stackLayout2.HorizontalOptions = LayoutOptions.End;
-				stackLayout2.Margin = new Thickness(0.0, 0.0, 0.0, 0.0);
-				stackLayout2.VerticalOptions = LayoutOptions.End;
+				StackLayout stackValor = new StackLayout();
+				stackValor.Orientation = StackOrientation.Horizontal;
+				stackValor.HorizontalOptions = LayoutOptions.End;
+				stackValor.Margin = new Thickness(0.0, 0.0, 0.0, 0.0);
+				stackValor.VerticalOptions = LayoutOptions.End;
 
-				Label label4 = new Label();
+				Label labelMoeda = new Label();
 				// The currency symbol is a fixed label; the bound text carries only the formatted
 				// amount.
-				label4.Text = "R$";
-				label4.VerticalTextAlignment = TextAlignment.Center;
-				label4.TextColor = new Color(0.2, 0.41176470588235292, 0.11764705882352941, 1.0);
-				label4.HorizontalTextAlignment = TextAlignment.Center;
-				label4.FontSize = 12;
-				stackLayout2.Children.Add(label4);
+				labelMoeda.Text = "R$";
+				labelMoeda.VerticalTextAlignment = TextAlignment.Center;
+				labelMoeda.TextColor = new Color(0.2, 0.41176470588235292, 0.11764705882352941, 1.0);
+				labelMoeda.HorizontalTextAlignment = TextAlignment.Center;
+				labelMoeda.FontSize = 12;
+				stackValor.Children.Add(labelMoeda);
 
-				Label label5 = new Label();
-				label5.SetBinding(Label.TextProperty, "Valor_Total_Formatado");
-				label5.VerticalTextAlignment = TextAlignment.Center;
-				label5.TextColor = new Color(0.545098066329956, 0.7647058963775635, 0.29019609093666077, 1.0);
-				label5.HorizontalTextAlignment = TextAlignment.Start;
-				label5.LineBreakMode = LineBreakMode.WordWrap;
-				label5.VerticalOptions = LayoutOptions.Center;
-				label5.HorizontalOptions = LayoutOptions.Start;
-				label5.FontSize = 12;
-				stackLayout2.Children.Add(label5);
-				stackLayout3.Children.Add(stackLayout2);
-				grid5.Children.Add(stackLayout3);
-				grid4.Children.Add(grid5);
-				grid6.Children.Add(grid4);
+				Label labelValor = new Label();
+				labelValor.SetBinding(Label.TextProperty, "Valor_Total_Formatado");
+				labelValor.VerticalTextAlignment = TextAlignment.Center;
+				labelValor.TextColor = new Color(0.545098066329956, 0.7647058963775635, 0.29019609093666077, 1.0);
+				labelValor.HorizontalTextAlignment = TextAlignment.Start;
+				labelValor.LineBreakMode = LineBreakMode.WordWrap;
+				labelValor.VerticalOptions = LayoutOptions.Center;
+				labelValor.HorizontalOptions = LayoutOptions.Start;
+				labelValor.FontSize = 12;
+				stackValor.Children.Add(labelValor);
+				stackValores.Children.Add(stackValor);
+				gridDetalhes.Children.Add(stackValores);
+				gridConteudo.Children.Add(gridDetalhes);
+				gridCelula.Children.Add(gridConteudo);
 
-				Grid grid3 = new Grid();
-				grid3.HeightRequest = 1.0;
-				grid3.BackgroundColor = new Color(1.0, 1.0, 1.0, 1.0);
-				Grid.SetRow(grid3, 1);
-				Grid.SetColumn(grid3, 0);
-				Grid.SetColumnSpan(grid3, 2);
+				Grid separador = new Grid();
+				separador.HeightRequest = 1.0;
+				separador.BackgroundColor = new Color(1.0, 1.0, 1.0, 1.0);
+				Grid.SetRow(separador, 1);
+				Grid.SetColumn(separador, 0);
+				Grid.SetColumnSpan(separador, 2);
 				// The -5 left and right margins cancel the row's own 5-unit side margin, so the
 				// divider spans the full cell width.
-				grid3.Margin = new Thickness(-5.0, 0.0, -5.0, 0.0);
-				grid6.Children.Add(grid3);
+				separador.Margin = new Thickness(-5.0, 0.0, -5.0, 0.0);
+				gridCelula.Children.Add(separador);
 
 				ViewCell cell = new ViewCell();
-				cell.View = grid6;
+				cell.View = gridCelula;
 				return cell;
 			}
 		}
 
-        private sealed partial class cx
+        private sealed partial class ContaAbertaTabletTemplate
         {
             /// <summary>
             /// Builds one row cell for the bills list from code; every label is bound by property
@@ -924,7 +924,7 @@ namespace S9MobileViewApp.Pages
             {
 				// Wide header for tablet and desktop. Its IsVisible must stay the inverse of the
 				// phone ContentView below, or both headers would show at once or none would.
-				var relativeLayout = new Grid
+				var cabecalhoLargo = new Grid
                 {
                     BackgroundColor =new Color(0.698039217, 0.784313738, 0.803921580, 1),
                     IsVisible= new OnIdiom<bool>
@@ -937,11 +937,11 @@ namespace S9MobileViewApp.Pages
 
 				// The star column takes the remaining width and the Auto column sizes to content.
 				// The header stack spans both columns.
-				relativeLayout.ColumnDefinitions.Add(new ColumnDefinition());
-				relativeLayout.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
-				relativeLayout.RowDefinitions.Add (new RowDefinition());
+				cabecalhoLargo.ColumnDefinitions.Add(new ColumnDefinition());
+				cabecalhoLargo.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+				cabecalhoLargo.RowDefinitions.Add (new RowDefinition());
 				// A second row of fixed height 1 is defined, but nothing is placed in it.
-				relativeLayout.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(1) });
+				cabecalhoLargo.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(1) });
 
 				var _DataCab = new Label{
 					FontSize = new OnIdiom<double> {
@@ -1094,7 +1094,7 @@ namespace S9MobileViewApp.Pages
 
 				// Compact phone header. Code and name are stacked beside the due date so they fit
 				// a narrow screen.
-				var _Content = new ContentView
+				var cabecalhoCelular = new ContentView
                 {
 					BackgroundColor = new Color(0.698039217, 0.784313738, 0.803921580, 1),
 					IsVisible= new OnIdiom<bool>
@@ -1117,15 +1117,15 @@ namespace S9MobileViewApp.Pages
                     }
                 };
 
-                relativeLayout.Children.Add(_Vencimentoncab);
+                cabecalhoLargo.Children.Add(_Vencimentoncab);
                 // The span covers both columns so the header stack can use the full row width.
                 Grid.SetColumnSpan(_Vencimentoncab, 2);
 
                 // Both layouts overlap in one cell of this grid, which is fine because only one is
                 // visible per idiom.
                 var cellLayout = new Grid();
-                cellLayout.Children.Add(relativeLayout);
-                cellLayout.Children.Add(_Content);
+                cellLayout.Children.Add(cabecalhoLargo);
+                cellLayout.Children.Add(cabecalhoCelular);
 
                 return new ViewCell
 				{

@@ -121,7 +121,7 @@ namespace S9MobileViewApp.Pages {
         private void InitializeComponent() {
             var conversorSeIgual = new ConverterSeIgual();
             var conversorInverteBooleano = new ConverterInverteBooleano();
-            var templateTablet = new DataTemplate(new dd().LoadDataTemplate);
+            var templateTablet = new DataTemplate(new ContaQuitadaTabletTemplate().LoadDataTemplate);
             var templateDesktop = new DataTemplate(CarregarTemplateDesktop);
             var templateCelular = new DataTemplate(CarregarTemplateCelular);
 
@@ -399,31 +399,25 @@ namespace S9MobileViewApp.Pages {
 
 		private object CarregarTemplateDesktop ()
 		{
-				var Grid1 = new Grid ();
+				var gridPrincipal = new Grid ();
 				{
-					var RowDefinition1 = new RowDefinition { Height = GridLength.Auto };
+					gridPrincipal.RowDefinitions.Add (new RowDefinition { Height = GridLength.Auto });
 					// This is a fixed 1-unit row that holds only the divider, so it does not grow
 					// with content.
-					var RowDefinition2 = new RowDefinition { Height = new GridLength (1, GridUnitType.Absolute) };
+					gridPrincipal.RowDefinitions.Add (new RowDefinition { Height = new GridLength (1, GridUnitType.Absolute) });
 
-					Grid1.RowDefinitions.Add (RowDefinition1);
-					Grid1.RowDefinitions.Add (RowDefinition2);
-
-					var ColumnDefinition1 = new ColumnDefinition { Width = GridLength.Auto };
-					var ColumnDefinition2 = new ColumnDefinition { Width = new GridLength (1, GridUnitType.Star) };
-
-					Grid1.ColumnDefinitions.Add (ColumnDefinition1);
-					Grid1.ColumnDefinitions.Add (ColumnDefinition2);
+					gridPrincipal.ColumnDefinitions.Add (new ColumnDefinition { Width = GridLength.Auto });
+					gridPrincipal.ColumnDefinitions.Add (new ColumnDefinition { Width = new GridLength (1, GridUnitType.Star) });
 
 					// The fixed width keeps every visible badge the same size, whatever its text.
-					var Grid2 = new Grid
+					var gridTipoConta = new Grid
 					{
 						WidthRequest = 100,
 						Margin = new Thickness(0, 0, 0, -6),
 					};
-					Grid2.SetBinding (Grid.BackgroundColorProperty, "Tipo_Conta_Cores");
+					gridTipoConta.SetBinding (Grid.BackgroundColorProperty, "Tipo_Conta_Cores");
 					{
-						var Label1 = new Label
+						var labelTipoConta = new Label
 						{
 							VerticalTextAlignment = TextAlignment.Center,
 							TextColor = Color.FromRgba (255, 255, 255, 255),
@@ -433,38 +427,32 @@ namespace S9MobileViewApp.Pages {
 							HorizontalOptions = LayoutOptions.Center,
 							FontSize = 14,
 						};
-						Label1.SetBinding (Label.TextProperty, "Tipo_Conta_Formatada");
+						labelTipoConta.SetBinding (Label.TextProperty, "Tipo_Conta_Formatada");
 
-						Grid2.Children.Add (Label1);
+						gridTipoConta.Children.Add (labelTipoConta);
 					}
 
-					Grid1.Children.Add (Grid2, 0, 0);
+					gridPrincipal.Children.Add (gridTipoConta, 0, 0);
 					// The converter receives "R" as its parameter and returns the ValorTrue or
 					// ValorFalse string. Column 0 sizes to its content, so when the badge is
 					// hidden the column shrinks and the text column takes the full row width.
-					Grid2.SetBinding (IsVisibleProperty, "Pagar_Receber", BindingMode.OneWay, new ConverterComparaValor () { ValorFalse = "False", ValorTrue = "True" }, "R");
+					gridTipoConta.SetBinding (IsVisibleProperty, "Pagar_Receber", BindingMode.OneWay, new ConverterComparaValor () { ValorFalse = "False", ValorTrue = "True" }, "R");
 
-					var Grid3 = new Grid { Margin = new Thickness(5, 9, 5, 0) };
+					var gridConteudo = new Grid { Margin = new Thickness(5, 9, 5, 0) };
 					{
-						var RowDefinition3 = new RowDefinition { Height = GridLength.Auto };
-						var RowDefinition4 = new RowDefinition { Height = GridLength.Auto };
+						gridConteudo.RowDefinitions.Add (new RowDefinition { Height = GridLength.Auto });
+						gridConteudo.RowDefinitions.Add (new RowDefinition { Height = GridLength.Auto });
 
-						Grid3.RowDefinitions.Add (RowDefinition3);
-						Grid3.RowDefinitions.Add (RowDefinition4);
-
-						var Grid5 = new Grid ();
+						var gridDescricao = new Grid ();
 						{
-							var ColumnDefinition3 = new ColumnDefinition { Width = new GridLength (1, GridUnitType.Star) };
-							var ColumnDefinition4 = new ColumnDefinition { Width = GridLength.Auto };
+							gridDescricao.ColumnDefinitions.Add (new ColumnDefinition { Width = new GridLength (1, GridUnitType.Star) });
+							gridDescricao.ColumnDefinitions.Add (new ColumnDefinition { Width = GridLength.Auto });
 
-							Grid5.ColumnDefinitions.Add (ColumnDefinition3);
-							Grid5.ColumnDefinitions.Add (ColumnDefinition4);
-
-							var StackLayout2 = new StackLayout { Orientation = StackOrientation.Horizontal, Margin = new Thickness (0, 0, 0, 0) };
-							StackLayout2.SetValue (Grid.ColumnProperty, 0);
-							StackLayout2.SetValue (View.HorizontalOptionsProperty, LayoutOptions.Start);
+							var stackDescricao = new StackLayout { Orientation = StackOrientation.Horizontal, Margin = new Thickness (0, 0, 0, 0) };
+							stackDescricao.SetValue (Grid.ColumnProperty, 0);
+							stackDescricao.SetValue (View.HorizontalOptionsProperty, LayoutOptions.Start);
 							{
-								var Label2 = new Label
+								var labelDescricao = new Label
 								{
 									VerticalTextAlignment = TextAlignment.Center,
 									TextColor = Color.FromRgba (51, 51, 51, 255),
@@ -474,40 +462,40 @@ namespace S9MobileViewApp.Pages {
 									VerticalOptions = LayoutOptions.Center,
 									HorizontalOptions = LayoutOptions.Start,
 								};
-								Label2.SetBinding (Label.TextProperty, "Descricao");
+								labelDescricao.SetBinding (Label.TextProperty, "Descricao");
 
-								StackLayout2.Children.Add (Label2);
+								stackDescricao.Children.Add (labelDescricao);
 							}
 
-							Grid5.Children.Add (StackLayout2, 0, 0);
+							gridDescricao.Children.Add (stackDescricao, 0, 0);
 						}
 
-						var Grid4 = new Grid();
-						Grid4.SetValue (Grid.RowProperty, 1);
-						Grid4.ColumnDefinitions.Add (new ColumnDefinition ());
+						var gridValores = new Grid();
+						gridValores.SetValue (Grid.RowProperty, 1);
+						gridValores.ColumnDefinitions.Add (new ColumnDefinition ());
 						// The two columns share the width 1 : 0.3, so the amount gets 0.3 / 1.3 ≈
 						// 23% and the name ≈ 77%. On a 390-wide cell that is about 90 and 300.
-						Grid4.ColumnDefinitions.Add (new ColumnDefinition { Width = new GridLength (0.3, GridUnitType.Star) });
+						gridValores.ColumnDefinitions.Add (new ColumnDefinition { Width = new GridLength (0.3, GridUnitType.Star) });
 						{
-							var Label3 = new Label
+							var labelNome = new Label
 							{
 								VerticalTextAlignment = TextAlignment.Center,
 								TextColor = Color.FromRgba (51, 105, 30, 255),
 								HorizontalTextAlignment = TextAlignment.Start,
 								FontSize = 14,
 							};
-							Label3.SetBinding(Label.TextProperty, "Nome_Cli_For");
+							labelNome.SetBinding(Label.TextProperty, "Nome_Cli_For");
 
-							Grid4.Children.Add (Label3);
+							gridValores.Children.Add (labelNome);
 
-							var StackLayout4 = new StackLayout {
+							var stackValor = new StackLayout {
 								Orientation = StackOrientation.Horizontal,
 								Margin = new Thickness(0, 0, 0, 0),
 								HorizontalOptions = LayoutOptions.End,
 							};
-							StackLayout4.SetValue (Grid.ColumnProperty, 1);
+							stackValor.SetValue (Grid.ColumnProperty, 1);
 							{
-								var Label5 = new Label
+								var labelMoeda = new Label
 								{
 									Text = "R$",
 									VerticalTextAlignment = TextAlignment.Center,
@@ -516,9 +504,9 @@ namespace S9MobileViewApp.Pages {
 									FontSize = 14,
 								};
 
-								StackLayout4.Children.Add (Label5);
+								stackValor.Children.Add (labelMoeda);
 
-								var Label6 = new Label
+								var labelValor = new Label
 								{
 									VerticalTextAlignment = TextAlignment.Center,
 									TextColor = Color.FromRgba (139, 195, 74, 255),
@@ -528,32 +516,32 @@ namespace S9MobileViewApp.Pages {
 									VerticalOptions = LayoutOptions.Center,
 									HorizontalOptions = LayoutOptions.Start
 								};
-								Label6.SetBinding (Label.TextProperty, "Valor_Quitado_Formatado");
+								labelValor.SetBinding (Label.TextProperty, "Valor_Quitado_Formatado");
 
-								StackLayout4.Children.Add (Label6);
+								stackValor.Children.Add (labelValor);
 
 								// This Add overload sets no position, so the column comes from the
-								// value set on StackLayout4 above.
-								Grid4.Children.Add(StackLayout4);
+								// value set on stackValor above.
+								gridValores.Children.Add(stackValor);
 							}
 						}
 
-						Grid3.Children.Add (Grid5, 0, 0);
-						Grid3.Children.Add (Grid4, 0, 1);
+						gridConteudo.Children.Add (gridDescricao, 0, 0);
+						gridConteudo.Children.Add (gridValores, 0, 1);
 					}
 
-					var BoxView1 = new BoxView { HeightRequest = 1, BackgroundColor = Color.FromRgba (255, 255, 255, 255) };
-					BoxView1.SetValue (Grid.RowProperty, 1);
-					BoxView1.SetValue (Grid.ColumnProperty, 0);
+					var separador = new BoxView { HeightRequest = 1, BackgroundColor = Color.FromRgba (255, 255, 255, 255) };
+					separador.SetValue (Grid.RowProperty, 1);
+					separador.SetValue (Grid.ColumnProperty, 0);
 					// The divider spans both columns, so it runs under the badge as well as the
 					// text.
-					BoxView1.SetValue (Grid.ColumnSpanProperty, 2);
+					separador.SetValue (Grid.ColumnSpanProperty, 2);
 
-					Grid1.Children.Add (BoxView1);
-					Grid1.Children.Add (Grid3, 1, 0);
+					gridPrincipal.Children.Add (separador);
+					gridPrincipal.Children.Add (gridConteudo, 1, 0);
 				}
 
-				return new ViewCell { View = Grid1 };
+				return new ViewCell { View = gridPrincipal };
 		}
 
 		/// <summary>
@@ -708,7 +696,7 @@ namespace S9MobileViewApp.Pages {
 			return cell;
 		}
 
-        private sealed partial class dd
+        private sealed partial class ContaQuitadaTabletTemplate
         {
             /// <summary>
             /// Builds a new cell on every call, so no view is shared between rows. The result is
