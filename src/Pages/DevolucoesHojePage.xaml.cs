@@ -439,9 +439,9 @@ namespace S9MobileViewApp.Pages
             Content = gradePrincipal;
         }
 
-        private object CriarTemplateTablet() => new dm().LoadDataTemplate();
+        private object CriarTemplateTablet() => new DevolucaoTabletTemplate().LoadDataTemplate();
 
-		private sealed partial class dm {
+		private sealed partial class DevolucaoTabletTemplate {
 
 			/// <summary>
 			/// Builds one list row as a ViewCell: a content grid above a 1-unit separator row.
@@ -805,33 +805,33 @@ namespace S9MobileViewApp.Pages
                 stackLayout.HorizontalOptions = LayoutOptions.Start;
                 stackLayout.VerticalOptions = LayoutOptions.Fill;
 
-                Label label1 = new Label();
+                Label labelCodigo = new Label();
                 // Binds through Key, so the binding context must be a group whose Key has Codigo
                 // and Nome.
-                label1.SetBinding(Label.TextProperty, new Binding("Key.Codigo", BindingMode.Default, null, null));
-                label1.TextColor = Color.FromHex ("4D7A85");
-                label1.VerticalOptions = LayoutOptions.Center;
+                labelCodigo.SetBinding(Label.TextProperty, new Binding("Key.Codigo", BindingMode.Default, null, null));
+                labelCodigo.TextColor = Color.FromHex ("4D7A85");
+                labelCodigo.VerticalOptions = LayoutOptions.Center;
                 
-                label1.FontSize = new OnIdiom<double> { Phone = 13, Tablet = 14, Desktop = 18 };
-                stackLayout.Children.Add(label1);
+                labelCodigo.FontSize = new OnIdiom<double> { Phone = 13, Tablet = 14, Desktop = 18 };
+                stackLayout.Children.Add(labelCodigo);
 
-                Label label2 = new Label();
-                label2.Text = "-";
-                label2.TextColor = Color.FromHex ("4D7A85");
-                label2.VerticalOptions = LayoutOptions.Center;
-                label2.FontSize = new OnIdiom<double> { Phone = 13, Tablet = 14, Desktop = 18 };
-                stackLayout.Children.Add(label2);
+                Label labelHifen = new Label();
+                labelHifen.Text = "-";
+                labelHifen.TextColor = Color.FromHex ("4D7A85");
+                labelHifen.VerticalOptions = LayoutOptions.Center;
+                labelHifen.FontSize = new OnIdiom<double> { Phone = 13, Tablet = 14, Desktop = 18 };
+                stackLayout.Children.Add(labelHifen);
 
-                Label label3 = new Label();
-                label3.SetBinding(Label.TextProperty, new Binding("Key.Nome", BindingMode.Default, null, null));
-                label3.TextColor = Color.FromHex ("4D7A85");
-                label3.VerticalOptions = LayoutOptions.Center;
-                label3.LineBreakMode = LineBreakMode.TailTruncation;
+                Label labelNome = new Label();
+                labelNome.SetBinding(Label.TextProperty, new Binding("Key.Nome", BindingMode.Default, null, null));
+                labelNome.TextColor = Color.FromHex ("4D7A85");
+                labelNome.VerticalOptions = LayoutOptions.Center;
+                labelNome.LineBreakMode = LineBreakMode.TailTruncation;
                 // Fixed width so a long name truncates at the tail instead of pushing the row
                 // wider.
-                label3.WidthRequest = new OnIdiom<double> { Phone = 200, Tablet = 500, Desktop = 500 };
-                label3.FontSize = new OnIdiom<double> { Phone = 13, Tablet = 14, Desktop = 18 };
-                stackLayout.Children.Add(label3);
+                labelNome.WidthRequest = new OnIdiom<double> { Phone = 200, Tablet = 500, Desktop = 500 };
+                labelNome.FontSize = new OnIdiom<double> { Phone = 13, Tablet = 14, Desktop = 18 };
+                stackLayout.Children.Add(labelNome);
 
 
                 grid.Children.Add(stackLayout);
