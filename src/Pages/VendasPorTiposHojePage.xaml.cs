@@ -129,9 +129,9 @@ namespace S9MobileViewApp.Pages
             // Only a CategoryAxis sender gets the label margin.
             if (ax == null) return;
 
-            var to = new ThicknessTypeConverter();
-            if (Device.Idiom == TargetIdiom.Tablet) ax.LabelStyle.Margin = (Thickness)to.ConvertFrom("3,0,3,0");
-            else ax.LabelStyle.Margin = (Thickness)to.ConvertFrom("3,0,3,0");
+            var conversor = new ThicknessTypeConverter();
+            if (Device.Idiom == TargetIdiom.Tablet) ax.LabelStyle.Margin = (Thickness)conversor.ConvertFrom("3,0,3,0");
+            else ax.LabelStyle.Margin = (Thickness)conversor.ConvertFrom("3,0,3,0");
         }
 
         Xamarin.Forms.ListView IPageListaGrafico.Lista { get { return dg; } }

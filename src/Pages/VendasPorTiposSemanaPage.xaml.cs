@@ -13,8 +13,6 @@ namespace S9MobileViewApp.Pages
     /// <summary>
     /// VendasPorTiposSemanaPage
     /// </summary>
-    [Xamarin.Forms.Xaml.XamlFilePathAttribute("D:\\Team\\Shop Control 9\\src\\Mobile_View\\S9MobileViewApp\\S9MobileViewApp\\S9MobileViewApp\\" +
-        "Pages\\VendasPorTiposSemanaPage.xaml")]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class VendasPorTiposSemanaPage : ContentPage, IPageListaGrafico
     {
@@ -133,7 +131,7 @@ namespace S9MobileViewApp.Pages
 
         #region Templates Particulares
         /// <summary>
-        /// Phone list cell, not selected by InitializeComponent (the hb row is). A new
+        /// Phone list cell, not selected by InitializeComponent (the TipoCelularTemplate row is). A new
         /// DataTemplate is built on every read of this property.
         /// </summary>
         public DataTemplate Template_Celular
@@ -156,25 +154,25 @@ namespace S9MobileViewApp.Pages
                     gridImg.Children.Add(btnDetalhesNumeroGrafico);
 
 
-                    Label dataRelatorio = new Label();
+                    Label lblNomeTipo = new Label();
                     // These binding paths must match property names on the items in Lista.
                     // Codigo_Nome_Tipo is also the chart's X path and Total_Preco_Final_Somado is
                     // also bound in the footer, so renaming one affects more than this cell.
-                    dataRelatorio.SetBinding(Label.TextProperty, new Binding("Codigo_Nome_Tipo"));
-                    dataRelatorio.TextColor = Color.White;
-                    dataRelatorio.VerticalTextAlignment = TextAlignment.Center;
-                    dataRelatorio.HorizontalTextAlignment = TextAlignment.End;
-                    dataRelatorio.HorizontalOptions = LayoutOptions.End;
-                    dataRelatorio.VerticalOptions = LayoutOptions.Center;
+                    lblNomeTipo.SetBinding(Label.TextProperty, new Binding("Codigo_Nome_Tipo"));
+                    lblNomeTipo.TextColor = Color.White;
+                    lblNomeTipo.VerticalTextAlignment = TextAlignment.Center;
+                    lblNomeTipo.HorizontalTextAlignment = TextAlignment.End;
+                    lblNomeTipo.HorizontalOptions = LayoutOptions.End;
+                    lblNomeTipo.VerticalOptions = LayoutOptions.Center;
 
-                    Label lblGeneric = new Label();
-                    lblGeneric.SetBinding(Label.TextProperty, new Binding("Total_Preco_Final_Somado"));
-                    lblGeneric.VerticalTextAlignment = TextAlignment.Center;
-                    lblGeneric.TextColor = Color.FromHex("9ac0e7");
+                    Label lblTotalValor = new Label();
+                    lblTotalValor.SetBinding(Label.TextProperty, new Binding("Total_Preco_Final_Somado"));
+                    lblTotalValor.VerticalTextAlignment = TextAlignment.Center;
+                    lblTotalValor.TextColor = Color.FromHex("9ac0e7");
 
-                    lblGeneric.HorizontalTextAlignment = TextAlignment.End;
-                    lblGeneric.HorizontalOptions = LayoutOptions.End;
-                    lblGeneric.VerticalOptions = LayoutOptions.Center;
+                    lblTotalValor.HorizontalTextAlignment = TextAlignment.End;
+                    lblTotalValor.HorizontalOptions = LayoutOptions.End;
+                    lblTotalValor.VerticalOptions = LayoutOptions.Center;
 
                     // gridLabel and gridValor have no column definitions, so each child fills the
                     // single implicit cell.
@@ -183,14 +181,14 @@ namespace S9MobileViewApp.Pages
                         VerticalOptions = LayoutOptions.Center,
                         HorizontalOptions = LayoutOptions.FillAndExpand
                     };
-                    Label lblDescricaoNomeFantasia = new Label();
-                    lblDescricaoNomeFantasia.SetBinding(Label.TextProperty, new Binding("Quantidade"));
-                    lblDescricaoNomeFantasia.VerticalTextAlignment = TextAlignment.Center;
-                    lblDescricaoNomeFantasia.TextColor = Color.White;
-                    lblDescricaoNomeFantasia.HorizontalTextAlignment = TextAlignment.End;
-                    lblDescricaoNomeFantasia.HorizontalOptions = LayoutOptions.End;
-                    lblDescricaoNomeFantasia.FontSize = 12;
-                    lblDescricaoNomeFantasia.Margin = new Thickness(0, 0, 5, 0);
+                    Label lblQuantidade = new Label();
+                    lblQuantidade.SetBinding(Label.TextProperty, new Binding("Quantidade"));
+                    lblQuantidade.VerticalTextAlignment = TextAlignment.Center;
+                    lblQuantidade.TextColor = Color.White;
+                    lblQuantidade.HorizontalTextAlignment = TextAlignment.End;
+                    lblQuantidade.HorizontalOptions = LayoutOptions.End;
+                    lblQuantidade.FontSize = 12;
+                    lblQuantidade.Margin = new Thickness(0, 0, 5, 0);
 
                     var gridValor = new Grid
                     {
@@ -203,7 +201,7 @@ namespace S9MobileViewApp.Pages
                     {
                         BackgroundColor = Color.FromHex("233040"),
                         VerticalOptions = LayoutOptions.End,
-                        HeightRequest = 50,
+                        HeightRequest = GlobalStatics.TemplateCelularItem,
 
                     };
 
@@ -251,12 +249,12 @@ namespace S9MobileViewApp.Pages
                     // bottom left and the type name at the bottom right.
                     gridCabecalho.Children.Add(gridCorLinha, 1, 0);
 
-                    gridValor.Children.Add(lblGeneric, 0, 0);
-                    gridLabel.Children.Add(lblDescricaoNomeFantasia, 0, 0);
+                    gridValor.Children.Add(lblTotalValor, 0, 0);
+                    gridLabel.Children.Add(lblQuantidade, 0, 0);
 
                     gridCabecalho.Children.Add(gridValor, 2, 0);
                     gridCabecalho.Children.Add(gridLabel, 0, 1);
-                    gridCabecalho.Children.Add(dataRelatorio, 2, 1);
+                    gridCabecalho.Children.Add(lblNomeTipo, 2, 1);
 
                     // Both children share cell (0,0). The order of adding decides which one is on
                     // top.
@@ -655,7 +653,7 @@ namespace S9MobileViewApp.Pages
             var visivelSeIgual = new ConverterSeIgual();
             var visivelSeDiferente = new ConverterSeDiferente();
             var templateTablet = Template_Tablet;
-            var templateCelular = new DataTemplate(new hb().LoadDataTemplate);
+            var templateCelular = new DataTemplate(new TipoCelularTemplate().LoadDataTemplate);
             var tooltipGrafico = TooltipGrafico;
             var tooltipGraficoUWP = TooltipGraficoUWP;
 
@@ -1170,7 +1168,7 @@ namespace S9MobileViewApp.Pages
             return celula;
         }
 
-        private sealed partial class hb
+        private sealed partial class TipoCelularTemplate
         {
             /// <summary>
             /// Builds a new ViewCell from freshly created elements on every call, so no view is
@@ -1179,108 +1177,108 @@ namespace S9MobileViewApp.Pages
             /// </summary>
             internal object LoadDataTemplate()
             {
-                RowDefinition rowDefinition = new RowDefinition();
-                RowDefinition rowDefinition2 = new RowDefinition();
-                ColumnDefinition columnDefinition = new ColumnDefinition();
-                ColumnDefinition columnDefinition2 = new ColumnDefinition();
-                RowDefinition rowDefinition3 = new RowDefinition();
-                RowDefinition rowDefinition4 = new RowDefinition();
-                Label label = new Label();
-                StackLayout stackLayout = new StackLayout();
-                Label label2 = new Label();
-                Label label3 = new Label();
-                StackLayout stackLayout2 = new StackLayout();
-                Label label4 = new Label();
-                Label label5 = new Label();
+                RowDefinition linhaConteudo = new RowDefinition();
+                RowDefinition linhaSeparador = new RowDefinition();
+                ColumnDefinition colunaNome = new ColumnDefinition();
+                ColumnDefinition colunaValores = new ColumnDefinition();
+                RowDefinition linhaPreco = new RowDefinition();
+                RowDefinition linhaQuantidade = new RowDefinition();
+                Label labelNome = new Label();
+                StackLayout pilhaNome = new StackLayout();
+                Label labelMoeda = new Label();
+                Label labelPreco = new Label();
+                StackLayout pilhaPreco = new StackLayout();
+                Label labelQuantidade = new Label();
+                Label labelVezes = new Label();
                 CachedImage cachedImage = new CachedImage();
-                StackLayout stackLayout3 = new StackLayout();
-                Grid grid = new Grid();
-                Grid grid2 = new Grid();
-                Grid grid3 = new Grid();
+                StackLayout pilhaQuantidade = new StackLayout();
+                Grid gradeConteudo = new Grid();
+                Grid separador = new Grid();
+                Grid gradeCelula = new Grid();
                 ViewCell viewCell = new ViewCell();
-                grid3.SetValue(View.MarginProperty, new Thickness(5.0, 0.0));
-                grid3.RowDefinitions.Add(rowDefinition);
+                gradeCelula.SetValue(View.MarginProperty, new Thickness(5.0, 0.0));
+                gradeCelula.RowDefinitions.Add(linhaConteudo);
                 // This 1-unit row holds the separator grid added at the end. Changing its height
                 // without changing the separator's HeightRequest leaves a gap or clips the line.
-                rowDefinition2.SetValue(RowDefinition.HeightProperty, new GridLengthTypeConverter().ConvertFromInvariantString("1"));
-                grid3.RowDefinitions.Add(rowDefinition2);
+                linhaSeparador.SetValue(RowDefinition.HeightProperty, new GridLengthTypeConverter().ConvertFromInvariantString("1"));
+                gradeCelula.RowDefinitions.Add(linhaSeparador);
                 // The top margin of 5 spaces the content from the previous row's separator.
-                grid.SetValue(View.MarginProperty, new Thickness(0.0, 5.0, 0.0, 0.0));
+                gradeConteudo.SetValue(View.MarginProperty, new Thickness(0.0, 5.0, 0.0, 0.0));
                 // The Auto column fits the name's width. The star column takes the remaining
                 // width, and the price and quantity are aligned to its end.
-                columnDefinition.SetValue(ColumnDefinition.WidthProperty, new GridLengthTypeConverter().ConvertFromInvariantString("Auto"));
-                grid.ColumnDefinitions.Add(columnDefinition);
-                columnDefinition2.SetValue(ColumnDefinition.WidthProperty, new GridLengthTypeConverter().ConvertFromInvariantString("*"));
-                grid.ColumnDefinitions.Add(columnDefinition2);
-                grid.RowDefinitions.Add(rowDefinition3);
-                rowDefinition4.SetValue(RowDefinition.HeightProperty, new GridLengthTypeConverter().ConvertFromInvariantString("Auto"));
-                grid.RowDefinitions.Add(rowDefinition4);
-                stackLayout.SetValue(StackLayout.OrientationProperty, StackOrientation.Horizontal);
-                stackLayout.SetValue(Grid.ColumnProperty, 0);
+                colunaNome.SetValue(ColumnDefinition.WidthProperty, new GridLengthTypeConverter().ConvertFromInvariantString("Auto"));
+                gradeConteudo.ColumnDefinitions.Add(colunaNome);
+                colunaValores.SetValue(ColumnDefinition.WidthProperty, new GridLengthTypeConverter().ConvertFromInvariantString("*"));
+                gradeConteudo.ColumnDefinitions.Add(colunaValores);
+                gradeConteudo.RowDefinitions.Add(linhaPreco);
+                linhaQuantidade.SetValue(RowDefinition.HeightProperty, new GridLengthTypeConverter().ConvertFromInvariantString("Auto"));
+                gradeConteudo.RowDefinitions.Add(linhaQuantidade);
+                pilhaNome.SetValue(StackLayout.OrientationProperty, StackOrientation.Horizontal);
+                pilhaNome.SetValue(Grid.ColumnProperty, 0);
                 // The name spans both content rows in the Auto column, so it stays beside both the
                 // price line and the quantity line. Its right margin of 10 keeps it apart from the
                 // price.
-                stackLayout.SetValue(Grid.RowSpanProperty, 2);
-                stackLayout.SetValue(View.VerticalOptionsProperty, LayoutOptions.Start);
-                stackLayout.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Start);
-                stackLayout.SetValue(View.MarginProperty, new Thickness(0.0, 0.0, 10.0, 0.0));
+                pilhaNome.SetValue(Grid.RowSpanProperty, 2);
+                pilhaNome.SetValue(View.VerticalOptionsProperty, LayoutOptions.Start);
+                pilhaNome.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Start);
+                pilhaNome.SetValue(View.MarginProperty, new Thickness(0.0, 0.0, 10.0, 0.0));
                 // Binding paths are matched by name against the row's item. A misspelled or
                 // renamed property leaves the label empty without an exception.
-                label.SetBinding(Label.TextProperty, "Codigo_Nome_Tipo");
-                label.SetValue(Label.VerticalTextAlignmentProperty, TextAlignment.Start);
-                label.SetValue(Label.TextColorProperty, new Color(0.20000000298023224, 0.20000000298023224, 0.20000000298023224, 1.0));
-                label.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.Start);
-                label.SetValue(Label.LineBreakModeProperty, LineBreakMode.WordWrap);
-                label.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
-                label.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Start);
-                label.SetValue(Label.FontSizeProperty, 12.0);
-                stackLayout.Children.Add(label);
-                grid.Children.Add(stackLayout);
-                stackLayout2.SetValue(StackLayout.OrientationProperty, StackOrientation.Horizontal);
-                stackLayout2.SetValue(Grid.ColumnProperty, 1);
-                stackLayout2.SetValue(View.HorizontalOptionsProperty, LayoutOptions.End);
+                labelNome.SetBinding(Label.TextProperty, "Codigo_Nome_Tipo");
+                labelNome.SetValue(Label.VerticalTextAlignmentProperty, TextAlignment.Start);
+                labelNome.SetValue(Label.TextColorProperty, new Color(0.20000000298023224, 0.20000000298023224, 0.20000000298023224, 1.0));
+                labelNome.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.Start);
+                labelNome.SetValue(Label.LineBreakModeProperty, LineBreakMode.WordWrap);
+                labelNome.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
+                labelNome.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Start);
+                labelNome.SetValue(Label.FontSizeProperty, 12.0);
+                pilhaNome.Children.Add(labelNome);
+                gradeConteudo.Children.Add(pilhaNome);
+                pilhaPreco.SetValue(StackLayout.OrientationProperty, StackOrientation.Horizontal);
+                pilhaPreco.SetValue(Grid.ColumnProperty, 1);
+                pilhaPreco.SetValue(View.HorizontalOptionsProperty, LayoutOptions.End);
                 // The currency prefix is a fixed text, so the bound price value should hold only
                 // the number.
-                label2.SetValue(Label.TextProperty, "R$");
-                label2.SetValue(Label.VerticalTextAlignmentProperty, TextAlignment.Center);
-                label2.SetValue(Label.TextColorProperty, new Color(0.20000000298023224, 0.4117647111415863, 0.11764705926179886, 1.0));
-                label2.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.Center);
-                label2.SetValue(Label.FontSizeProperty, 13.0);
-                stackLayout2.Children.Add(label2);
-                label3.SetBinding(Label.TextProperty, "Preco_Final_Somado_Formatado");
-                label3.SetValue(Label.VerticalTextAlignmentProperty, TextAlignment.Center);
-                label3.SetValue(Label.TextColorProperty, new Color(0.545098066329956, 0.7647058963775635, 0.29019609093666077, 1.0));
-                label3.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.Start);
-                label3.SetValue(Label.LineBreakModeProperty, LineBreakMode.WordWrap);
-                label3.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
-                label3.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Start);
-                label3.SetValue(Label.FontSizeProperty, 12.0);
-                stackLayout2.Children.Add(label3);
-                grid.Children.Add(stackLayout2);
-                stackLayout3.SetValue(StackLayout.OrientationProperty, StackOrientation.Horizontal);
-                stackLayout3.SetValue(Grid.ColumnProperty, 1);
-                stackLayout3.SetValue(View.HorizontalOptionsProperty, LayoutOptions.End);
+                labelMoeda.SetValue(Label.TextProperty, "R$");
+                labelMoeda.SetValue(Label.VerticalTextAlignmentProperty, TextAlignment.Center);
+                labelMoeda.SetValue(Label.TextColorProperty, new Color(0.20000000298023224, 0.4117647111415863, 0.11764705926179886, 1.0));
+                labelMoeda.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.Center);
+                labelMoeda.SetValue(Label.FontSizeProperty, 13.0);
+                pilhaPreco.Children.Add(labelMoeda);
+                labelPreco.SetBinding(Label.TextProperty, "Preco_Final_Somado_Formatado");
+                labelPreco.SetValue(Label.VerticalTextAlignmentProperty, TextAlignment.Center);
+                labelPreco.SetValue(Label.TextColorProperty, new Color(0.545098066329956, 0.7647058963775635, 0.29019609093666077, 1.0));
+                labelPreco.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.Start);
+                labelPreco.SetValue(Label.LineBreakModeProperty, LineBreakMode.WordWrap);
+                labelPreco.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
+                labelPreco.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Start);
+                labelPreco.SetValue(Label.FontSizeProperty, 12.0);
+                pilhaPreco.Children.Add(labelPreco);
+                gradeConteudo.Children.Add(pilhaPreco);
+                pilhaQuantidade.SetValue(StackLayout.OrientationProperty, StackOrientation.Horizontal);
+                pilhaQuantidade.SetValue(Grid.ColumnProperty, 1);
+                pilhaQuantidade.SetValue(View.HorizontalOptionsProperty, LayoutOptions.End);
                 // Row 1 of the inner grid places the quantity line under the price. Both stay in
                 // column 1, end-aligned.
-                stackLayout3.SetValue(Grid.RowProperty, 1);
-                stackLayout3.SetValue(View.MarginProperty, new Thickness(0.0, 0.0, 0.0, 0.0));
-                label4.SetBinding(Label.TextProperty, "Quantidade_Formatada");
-                label4.SetValue(Label.VerticalTextAlignmentProperty, TextAlignment.Center);
-                label4.SetValue(Label.TextColorProperty, new Color(0.4000000059604645, 0.4000000059604645, 0.4000000059604645, 1.0));
-                label4.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.Start);
-                label4.SetValue(Label.LineBreakModeProperty, LineBreakMode.WordWrap);
-                label4.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
-                label4.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Start);
-                label4.SetValue(Label.FontSizeProperty, 12.0);
+                pilhaQuantidade.SetValue(Grid.RowProperty, 1);
+                pilhaQuantidade.SetValue(View.MarginProperty, new Thickness(0.0, 0.0, 0.0, 0.0));
+                labelQuantidade.SetBinding(Label.TextProperty, "Quantidade_Formatada");
+                labelQuantidade.SetValue(Label.VerticalTextAlignmentProperty, TextAlignment.Center);
+                labelQuantidade.SetValue(Label.TextColorProperty, new Color(0.4000000059604645, 0.4000000059604645, 0.4000000059604645, 1.0));
+                labelQuantidade.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.Start);
+                labelQuantidade.SetValue(Label.LineBreakModeProperty, LineBreakMode.WordWrap);
+                labelQuantidade.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
+                labelQuantidade.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Start);
+                labelQuantidade.SetValue(Label.FontSizeProperty, 12.0);
                 // Children of this horizontal stack appear in insertion order, so the row reads
                 // quantity, "x", then icon. Reordering these Add calls changes what is shown.
-                stackLayout3.Children.Add(label4);
-                label5.SetValue(Label.TextProperty, "x");
-                label5.SetValue(Label.VerticalTextAlignmentProperty, TextAlignment.Center);
-                label5.SetValue(Label.TextColorProperty, new Color(0.6666666865348816, 0.6666666865348816, 0.6666666865348816, 1.0));
-                label5.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.Center);
-                label5.SetValue(Label.FontSizeProperty, 12.0);
-                stackLayout3.Children.Add(label5);
+                pilhaQuantidade.Children.Add(labelQuantidade);
+                labelVezes.SetValue(Label.TextProperty, "x");
+                labelVezes.SetValue(Label.VerticalTextAlignmentProperty, TextAlignment.Center);
+                labelVezes.SetValue(Label.TextColorProperty, new Color(0.6666666865348816, 0.6666666865348816, 0.6666666865348816, 1.0));
+                labelVezes.SetValue(Label.HorizontalTextAlignmentProperty, TextAlignment.Center);
+                labelVezes.SetValue(Label.FontSizeProperty, 12.0);
+                pilhaQuantidade.Children.Add(labelVezes);
                 // Decodes the icon at its 25x20 view size instead of full resolution. This keeps
                 // memory low when many rows show the same image.
                 cachedImage.SetValue(CachedImage.DownsampleToViewSizeProperty, true);
@@ -1290,16 +1288,16 @@ namespace S9MobileViewApp.Pages
                 cachedImage.SetValue(View.MarginProperty, new Thickness(0.0, 0.0, 0.0, 0.0));
                 cachedImage.SetValue(View.VerticalOptionsProperty, LayoutOptions.Center);
                 cachedImage.SetValue(View.HorizontalOptionsProperty, LayoutOptions.Center);
-                stackLayout3.Children.Add(cachedImage);
-                grid.Children.Add(stackLayout3);
-                grid3.Children.Add(grid);
+                pilhaQuantidade.Children.Add(cachedImage);
+                gradeConteudo.Children.Add(pilhaQuantidade);
+                gradeCelula.Children.Add(gradeConteudo);
                 // The separator is a 1-unit-high white grid in outer row 1. It matches the fixed
                 // row height set above.
-                grid2.SetValue(VisualElement.HeightRequestProperty, 1.0);
-                grid2.SetValue(VisualElement.BackgroundColorProperty, new Color(1.0, 1.0, 1.0, 1.0));
-                grid2.SetValue(Grid.RowProperty, 1);
-                grid3.Children.Add(grid2);
-                viewCell.View = grid3;
+                separador.SetValue(VisualElement.HeightRequestProperty, 1.0);
+                separador.SetValue(VisualElement.BackgroundColorProperty, new Color(1.0, 1.0, 1.0, 1.0));
+                separador.SetValue(Grid.RowProperty, 1);
+                gradeCelula.Children.Add(separador);
+                viewCell.View = gradeCelula;
                 return viewCell;
             }
         }
