@@ -158,23 +158,23 @@ namespace S9MobileViewApp.Pages
 						RowDefinitions = { rowDefinition1, rowDefinition2 },
 						Margin = new Thickness(5, 0, 5, 0)
 					};
-					var grid2 = new Grid
+					var gridConteudo = new Grid
 					{
 						Margin = new Thickness(0, 9, 0, 0),
 						ColumnDefinitions = { columnDefinition1, columnDefinition2, columnDefinition3 }
 					};
 
-					var zCodigoENome = new StackLayout { Orientation = StackOrientation.Horizontal, Margin = new Thickness(0, 0, 0, 0), Children = { new Label { HorizontalTextAlignment = TextAlignment.Start, TextColor = Color.FromRgba(51, 51, 51, 255), VerticalTextAlignment = TextAlignment.Center, FontSize = 14, LineBreakMode = LineBreakMode.WordWrap, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Start }.Apply(r => r.SetBinding(Label.TextProperty, "Codigo_Nome_Prod_Serv")) }, HorizontalOptions = LayoutOptions.Start };
+					var stackCodigoENome = new StackLayout { Orientation = StackOrientation.Horizontal, Margin = new Thickness(0, 0, 0, 0), Children = { new Label { HorizontalTextAlignment = TextAlignment.Start, TextColor = Color.FromRgba(51, 51, 51, 255), VerticalTextAlignment = TextAlignment.Center, FontSize = 14, LineBreakMode = LineBreakMode.WordWrap, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Start }.Apply(r => r.SetBinding(Label.TextProperty, "Codigo_Nome_Prod_Serv")) }, HorizontalOptions = LayoutOptions.Start };
 					// Downsampling decodes the icon at its 20x20 request size rather than at full
 					// resolution for every row.
-					var zImageFile = new CachedImage { DownsampleToViewSize = true, Source = "produtoazul.png", WidthRequest = 20, HeightRequest = 20, Margin = new Thickness(0, 0, 0, 0), VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center };
+					var imagemProduto = new CachedImage { DownsampleToViewSize = true, Source = "produtoazul.png", WidthRequest = 20, HeightRequest = 20, Margin = new Thickness(0, 0, 0, 0), VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center };
 
-					grid2.Children.Add(zCodigoENome, 0, 0);
-					grid2.Children.Add(new StackLayout { Orientation = StackOrientation.Horizontal, Children = { new Label { TextColor = Color.FromRgba(51, 105, 30, 255), Text = "R$", VerticalTextAlignment = TextAlignment.Center, HorizontalTextAlignment = TextAlignment.Center, FontSize = 16 }, new Label { HorizontalTextAlignment = TextAlignment.Start, TextColor = Color.FromRgba(139, 195, 74, 255), VerticalTextAlignment = TextAlignment.Center, FontSize = 14, LineBreakMode = LineBreakMode.WordWrap, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Start }.Apply(r => r.SetBinding(Label.TextProperty, "Preco_Final_Somado_Formatado")) }, HorizontalOptions = LayoutOptions.End }, 1, 0);
-					grid2.Children.Add(new StackLayout { Orientation = StackOrientation.Horizontal, Children = { new Label { HorizontalTextAlignment = TextAlignment.Start, FontSize = 14, LineBreakMode = LineBreakMode.WordWrap, TextColor = Color.FromRgba(102, 102, 102, 255), VerticalTextAlignment = TextAlignment.Center, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Start }.Apply(r => r.SetBinding(Label.TextProperty, "Quantidade_Formatada")), new Label { HorizontalTextAlignment = TextAlignment.Center, TextColor = Color.FromRgba(170, 170, 170, 255), VerticalTextAlignment = TextAlignment.Center, Text = "x", FontSize = 14 }, zImageFile }, HorizontalOptions = LayoutOptions.End }, 2, 0);
+					gridConteudo.Children.Add(stackCodigoENome, 0, 0);
+					gridConteudo.Children.Add(new StackLayout { Orientation = StackOrientation.Horizontal, Children = { new Label { TextColor = Color.FromRgba(51, 105, 30, 255), Text = "R$", VerticalTextAlignment = TextAlignment.Center, HorizontalTextAlignment = TextAlignment.Center, FontSize = 16 }, new Label { HorizontalTextAlignment = TextAlignment.Start, TextColor = Color.FromRgba(139, 195, 74, 255), VerticalTextAlignment = TextAlignment.Center, FontSize = 14, LineBreakMode = LineBreakMode.WordWrap, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Start }.Apply(r => r.SetBinding(Label.TextProperty, "Preco_Final_Somado_Formatado")) }, HorizontalOptions = LayoutOptions.End }, 1, 0);
+					gridConteudo.Children.Add(new StackLayout { Orientation = StackOrientation.Horizontal, Children = { new Label { HorizontalTextAlignment = TextAlignment.Start, FontSize = 14, LineBreakMode = LineBreakMode.WordWrap, TextColor = Color.FromRgba(102, 102, 102, 255), VerticalTextAlignment = TextAlignment.Center, VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Start }.Apply(r => r.SetBinding(Label.TextProperty, "Quantidade_Formatada")), new Label { HorizontalTextAlignment = TextAlignment.Center, TextColor = Color.FromRgba(170, 170, 170, 255), VerticalTextAlignment = TextAlignment.Center, Text = "x", FontSize = 14 }, imagemProduto }, HorizontalOptions = LayoutOptions.End }, 2, 0);
 
 					// Added without a position, so it lands in row 0, column 0.
-					grid.Children.Add(grid2);
+					grid.Children.Add(gridConteudo);
 
 					// The separator's height matches the one-unit second row.
 					grid.Children.Add(new Grid { BackgroundColor = Color.FromRgba(255, 255, 255, 255), HeightRequest = 1 }, 0, 1);
@@ -191,13 +191,13 @@ namespace S9MobileViewApp.Pages
 			internal object LoadDataTemplate()
 			{
 				var cell = new ViewCell();
-			  	var bindable = new Grid() { Margin = new Thickness(5,0,5,0) };
+			  	var gridItem = new Grid() { Margin = new Thickness(5,0,5,0) };
 				var rowDefinition0 = new RowDefinition();
 				// Row 1 is fixed at one unit high to hold the white separator line. Row 0 keeps
 				// the default star height and takes the rest of the cell.
 				var rowDefinition1 = new RowDefinition {Height = new GridLength(1),};
-				bindable.RowDefinitions.Add(rowDefinition0);
-				bindable.RowDefinitions.Add(rowDefinition1);
+				gridItem.RowDefinitions.Add(rowDefinition0);
+				gridItem.RowDefinitions.Add(rowDefinition1);
 				var top = new Grid() { Margin = new Thickness(0,5,0,0) };
 				// Column 0 sizes to the 150-wide name label. Column 1 takes the remaining width,
 				// and its stacks align to the End.
@@ -209,45 +209,45 @@ namespace S9MobileViewApp.Pages
 				top.ColumnDefinitions.Add(columnDefinition1);
 				top.RowDefinitions.Add(rowDefinition2);
 				top.RowDefinitions.Add(rowDefinition3);
-				var mainMargin = new StackLayout { Orientation = StackOrientation.Horizontal , Margin = new Thickness(0,0,10,0) , VerticalOptions = LayoutOptions.Start , HorizontalOptions = LayoutOptions.Start };
-				Grid.SetColumn(mainMargin, 0);
+				var stackNome = new StackLayout { Orientation = StackOrientation.Horizontal , Margin = new Thickness(0,0,10,0) , VerticalOptions = LayoutOptions.Start , HorizontalOptions = LayoutOptions.Start };
+				Grid.SetColumn(stackNome, 0);
 				// The name spans both rows, so the price (row 0) and the quantity (row 1) stack on
 				// the right beside it.
-				Grid.SetRowSpan(mainMargin, 2);
+				Grid.SetRowSpan(stackNome, 2);
 				var nameProdutoLabel = new Label { FontSize = 12d , WidthRequest = 150d , VerticalTextAlignment = TextAlignment.Start , TextColor = Color.FromRgba (51 , 51 , 51 , 255) , HorizontalTextAlignment = TextAlignment.Start , LineBreakMode = LineBreakMode.WordWrap , VerticalOptions = LayoutOptions.Center , HorizontalOptions = LayoutOptions.Start };
 				// Binding paths are plain strings. If a property is renamed, the label shows
 				// nothing and no error is raised.
 				nameProdutoLabel.SetBinding (Label.TextProperty, new Binding ("Codigo_Nome_Prod_Serv"));
 				var precoStackLayout = new StackLayout { Orientation = StackOrientation.Horizontal , HorizontalOptions = LayoutOptions.End };
 				Grid.SetColumn(precoStackLayout, 1);
-				var preLabel = new Label { FontSize = 13d , Text = "R$" , VerticalTextAlignment = TextAlignment.Center , TextColor = Color.FromRgba (51 , 105 , 30 , 255) , HorizontalTextAlignment = TextAlignment.Center };
-				var Porcentagem = new Label { FontSize = 12d , VerticalTextAlignment = TextAlignment.Center , TextColor = Color.FromRgba (139 , 195 , 74 , 255) , HorizontalTextAlignment = TextAlignment.Start , LineBreakMode = LineBreakMode.WordWrap , VerticalOptions = LayoutOptions.Center , HorizontalOptions = LayoutOptions.Start };
-				Porcentagem.SetBinding (Label.TextProperty, new Binding ("Preco_Final_Somado_Formatado"));
-				var Quantidade = new Label { FontSize = 12d , VerticalTextAlignment = TextAlignment.Center , TextColor = Color.FromRgba (102 , 102 , 102 , 255) , HorizontalTextAlignment = TextAlignment.Start , LineBreakMode = LineBreakMode.WordWrap , VerticalOptions = LayoutOptions.Center , HorizontalOptions = LayoutOptions.Start };
-				Quantidade.SetBinding (Label.TextProperty, new Binding ("Quantidade_Formatada"));
-				var porcentagemMargin = new StackLayout { Orientation = StackOrientation.Horizontal , HorizontalOptions = LayoutOptions.End , Margin = new Thickness(0,0,0,0) };
-				Grid.SetColumn(porcentagemMargin, 1);
-				Grid.SetRow(porcentagemMargin, 1);
+				var moedaLabel = new Label { FontSize = 13d , Text = "R$" , VerticalTextAlignment = TextAlignment.Center , TextColor = Color.FromRgba (51 , 105 , 30 , 255) , HorizontalTextAlignment = TextAlignment.Center };
+				var precoLabel = new Label { FontSize = 12d , VerticalTextAlignment = TextAlignment.Center , TextColor = Color.FromRgba (139 , 195 , 74 , 255) , HorizontalTextAlignment = TextAlignment.Start , LineBreakMode = LineBreakMode.WordWrap , VerticalOptions = LayoutOptions.Center , HorizontalOptions = LayoutOptions.Start };
+				precoLabel.SetBinding (Label.TextProperty, new Binding ("Preco_Final_Somado_Formatado"));
+				var quantidadeLabel = new Label { FontSize = 12d , VerticalTextAlignment = TextAlignment.Center , TextColor = Color.FromRgba (102 , 102 , 102 , 255) , HorizontalTextAlignment = TextAlignment.Start , LineBreakMode = LineBreakMode.WordWrap , VerticalOptions = LayoutOptions.Center , HorizontalOptions = LayoutOptions.Start };
+				quantidadeLabel.SetBinding (Label.TextProperty, new Binding ("Quantidade_Formatada"));
+				var quantidadeStackLayout = new StackLayout { Orientation = StackOrientation.Horizontal , HorizontalOptions = LayoutOptions.End , Margin = new Thickness(0,0,0,0) };
+				Grid.SetColumn(quantidadeStackLayout, 1);
+				Grid.SetRow(quantidadeStackLayout, 1);
 				// Shown as the quantity, then "x", then the icon, for example "3 x" followed by
 				// the product icon.
-				var quantidadeLabel = new Label { FontSize = 12d , Text = "x" , VerticalTextAlignment = TextAlignment.Center , TextColor = Color.FromRgba (170 , 170 , 170 , 255) , HorizontalTextAlignment = TextAlignment.Center };
+				var vezesLabel = new Label { FontSize = 12d , Text = "x" , VerticalTextAlignment = TextAlignment.Center , TextColor = Color.FromRgba (170 , 170 , 170 , 255) , HorizontalTextAlignment = TextAlignment.Center };
 				// Downsampling decodes the icon at its 20x20 size rather than at full resolution
 				// for every row.
-				var situacaoImagem = new FFImageLoading.Forms.CachedImage { DownsampleToViewSize = true , Source = ImageSource.FromFile ("produtoazul.png"), WidthRequest = 20d , HeightRequest = 20d , Margin = new Thickness(0,0,0,0) , VerticalOptions = LayoutOptions.Center , HorizontalOptions = LayoutOptions.Center };
-				var Situacao = new Grid() { HeightRequest = 1d , BackgroundColor = (Color.FromRgba (255 , 255 , 255 , 255)) };
-				Grid.SetRow(Situacao, 1);
-				mainMargin.Children.Add(nameProdutoLabel);
-				top.Children.Add(mainMargin);
-				precoStackLayout.Children.Add(preLabel);
-				precoStackLayout.Children.Add(Porcentagem);
+				var produtoImagem = new FFImageLoading.Forms.CachedImage { DownsampleToViewSize = true , Source = ImageSource.FromFile ("produtoazul.png"), WidthRequest = 20d , HeightRequest = 20d , Margin = new Thickness(0,0,0,0) , VerticalOptions = LayoutOptions.Center , HorizontalOptions = LayoutOptions.Center };
+				var separador = new Grid() { HeightRequest = 1d , BackgroundColor = (Color.FromRgba (255 , 255 , 255 , 255)) };
+				Grid.SetRow(separador, 1);
+				stackNome.Children.Add(nameProdutoLabel);
+				top.Children.Add(stackNome);
+				precoStackLayout.Children.Add(moedaLabel);
+				precoStackLayout.Children.Add(precoLabel);
 				top.Children.Add(precoStackLayout);
-				porcentagemMargin.Children.Add(Quantidade);
-				porcentagemMargin.Children.Add(quantidadeLabel);
-				porcentagemMargin.Children.Add(situacaoImagem);
-				top.Children.Add(porcentagemMargin);
-				bindable.Children.Add(top);
-				bindable.Children.Add(Situacao);
-				cell.View = bindable;
+				quantidadeStackLayout.Children.Add(quantidadeLabel);
+				quantidadeStackLayout.Children.Add(vezesLabel);
+				quantidadeStackLayout.Children.Add(produtoImagem);
+				top.Children.Add(quantidadeStackLayout);
+				gridItem.Children.Add(top);
+				gridItem.Children.Add(separador);
+				cell.View = gridItem;
 				return cell;
 			}
 		}
