@@ -4,30 +4,24 @@ using S9MobileViewApp.Exceptions;
 using S9MobileViewApp.Model;
 using S9MobileViewApp.ViewModel;
 using System;
-using System.CodeDom.Compiler;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using Syncfusion.SfChart.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace S9MobileViewApp.Pages
 {
-	[XamlFilePath("D:\\Team\\Shop Control 9\\src\\Mobile_View\\S9MobileViewApp\\S9MobileViewApp\\S9MobileViewApp\\Pages\\VendasPorMesPage.xaml")]
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class VendasPorMesPage : ContentPage, IPageListaGrafico
 	{
 		private CancellationTokenSource cancellationTokenSource;
 
-		[GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "0.0.0.0")]
 		private ToolbarItem BtnGrafico;
 
 		/// <summary>
 		/// Created with IsVisible false and Opacity 0, so it stays hidden until both are changed.
 		/// </summary>
-		[GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "0.0.0.0")]
 		private SfChart chart;
 
-		[GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "0.0.0.0")]
 		private ListView dg;
 
 		public bool Carregou
@@ -58,11 +52,7 @@ namespace S9MobileViewApp.Pages
 		protected override void OnDisappearing()
 		{
 			base.OnDisappearing();
-			CancellationTokenSource cancellationTokenSource = this.cancellationTokenSource;
-			if (cancellationTokenSource != null)
-			{
-				cancellationTokenSource.Cancel();
-			}
+			this.cancellationTokenSource?.Cancel();
 		}
 
 		protected override void OnAppearing()
@@ -94,7 +84,7 @@ namespace S9MobileViewApp.Pages
 				this.Carregou = true;
 				this.OnPropertyChanged("Carregou");
 			}
-			catch(Exception exception) when(exception.ExceptionPermitida())
+			catch(Exception ex) when(ex.ExceptionPermitida())
 			{
 			}
 			catch when(cancelamento.IsCancellationRequested)
@@ -102,13 +92,13 @@ namespace S9MobileViewApp.Pages
 				this.Carregou = false;
 				this.OnPropertyChanged("Carregou");
 			}
-			catch(Exception exception2) when(exception2.ExceptionSemAcesso())
+			catch(Exception ex) when(ex.ExceptionSemAcesso())
 			{
 				await this.DisplayAlert("A conexão com o servidor foi perdida.");
 			}
-			catch(Exception exception3)
+			catch(Exception ex)
 			{
-				await this.DisplayAlert(exception3.Message);
+				await this.DisplayAlert(ex.Message);
 			}
 			finally
 			{
@@ -124,19 +114,19 @@ namespace S9MobileViewApp.Pages
 			{
 				await this.ToogleGrafico();
 			}
-			catch(Exception exception)
+			catch(Exception ex)
 			{
-				await this.DisplayAlert(exception.Message);
+				await this.DisplayAlert(ex.Message);
 			}
 		}
 
 		private async void Dg_GridTapped(object sender, ItemTappedEventArgs e)
 		{
-			if (!(e.Item is VendasPorProdutosMes VendasPorProdutosMes))
+			if (!(e.Item is VendasPorProdutosMes item))
 			{
 				return;
 			}
-			VendasPorMesDetalhadoPage page = new VendasPorMesDetalhadoPage(VendasPorProdutosMes);
+			VendasPorMesDetalhadoPage page = new VendasPorMesDetalhadoPage(item);
 			await base.Navigation.PushAsync(page);
 			this.Registrar_Evento("Selecionou mês");
 		}
@@ -244,7 +234,7 @@ namespace S9MobileViewApp.Pages
             var layoutCombo = new RelativeLayout
             {
                 VerticalOptions = LayoutOptions.Start,
-                HeightRequest = (double)new OnIdiom<double> { Phone = 50, Tablet = 60, Desktop = 60 }
+                HeightRequest = new OnIdiom<double> { Phone = 50, Tablet = 60, Desktop = 60 }
             };
 
             var combo = new Combobox();
@@ -350,7 +340,7 @@ namespace S9MobileViewApp.Pages
             dg.SeparatorVisibility = SeparatorVisibility.None;
             dg.BackgroundColor = Color.Transparent;
             dg.HasUnevenRows = true;
-            dg.ItemTemplate = (DataTemplate)new OnIdiom<DataTemplate> { Phone = templateCelular, Tablet = templateTablet, Desktop = templateTablet };
+            dg.ItemTemplate = new OnIdiom<DataTemplate> { Phone = templateCelular, Tablet = templateTablet, Desktop = templateTablet };
             conteudo.Children.Add(dg);
 
             principal.Children.Add(conteudo);
@@ -359,7 +349,7 @@ namespace S9MobileViewApp.Pages
             {
                 VerticalOptions = LayoutOptions.End,
                 BackgroundColor = Color.FromHex("#233140"),
-                HeightRequest = (double)new OnIdiom<double> { Phone = 50, Tablet = 70, Desktop = 70 }
+                HeightRequest = new OnIdiom<double> { Phone = 50, Tablet = 70, Desktop = 70 }
             };
             rodape.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             rodape.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
@@ -384,8 +374,8 @@ namespace S9MobileViewApp.Pages
                 Margin = new Thickness(10, 5, 10, 5),
                 VerticalOptions = LayoutOptions.Center,
                 Opacity = 0.3,
-                WidthRequest = (double)new OnIdiom<double> { Phone = 30, Tablet = 60, Desktop = 60 },
-                HeightRequest = (double)new OnIdiom<double> { Phone = 30, Tablet = 60, Desktop = 60 }
+                WidthRequest = new OnIdiom<double> { Phone = 30, Tablet = 60, Desktop = 60 },
+                HeightRequest = new OnIdiom<double> { Phone = 30, Tablet = 60, Desktop = 60 }
             };
             blocoVendas.Children.Add(imagemVendas);
 
@@ -393,7 +383,7 @@ namespace S9MobileViewApp.Pages
             {
                 HorizontalOptions = LayoutOptions.Fill,
                 VerticalOptions = LayoutOptions.Fill,
-                Margin = (Thickness)new OnIdiom<Thickness> { Phone = new Thickness(0), Tablet = new Thickness(0, 0, 20, 0), Desktop = new Thickness(0, 0, 20, 0) }
+                Margin = new OnIdiom<Thickness> { Phone = new Thickness(0), Tablet = new Thickness(0, 0, 20, 0), Desktop = new Thickness(0, 0, 20, 0) }
             };
             Grid.SetColumn(textosVendas, 1);
             textosVendas.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
@@ -409,11 +399,11 @@ namespace S9MobileViewApp.Pages
                 HorizontalTextAlignment = TextAlignment.Center,
                 HorizontalOptions = LayoutOptions.End,
                 VerticalOptions = LayoutOptions.Center,
-                FontSize = (double)new OnIdiom<double> { Phone = 12, Tablet = 20, Desktop = 20 },
-                Margin = (Thickness)new OnIdiom<Thickness> { Phone = new Thickness(0), Tablet = new Thickness(0, 0, 0, 10), Desktop = new Thickness(0, 0, 0, 10) }
+                FontSize = new OnIdiom<double> { Phone = 12, Tablet = 20, Desktop = 20 },
+                Margin = new OnIdiom<Thickness> { Phone = new Thickness(0), Tablet = new Thickness(0, 0, 0, 10), Desktop = new Thickness(0, 0, 0, 10) }
             };
-            Grid.SetColumn(tituloVendas, (int)new OnIdiom<int> { Phone = 1, Tablet = 0, Desktop = 0 });
-            Grid.SetRow(tituloVendas, (int)new OnIdiom<int> { Phone = 0, Tablet = 1, Desktop = 1 });
+            Grid.SetColumn(tituloVendas, new OnIdiom<int> { Phone = 1, Tablet = 0, Desktop = 0 });
+            Grid.SetRow(tituloVendas, new OnIdiom<int> { Phone = 0, Tablet = 1, Desktop = 1 });
             textosVendas.Children.Add(tituloVendas);
 
             var totalQuantidade = new Label
@@ -423,8 +413,8 @@ namespace S9MobileViewApp.Pages
                 HorizontalTextAlignment = TextAlignment.End,
                 HorizontalOptions = LayoutOptions.End,
                 VerticalOptions = LayoutOptions.Center,
-                FontSize = (double)new OnIdiom<double> { Phone = 14, Tablet = 20, Desktop = 20 },
-                Margin = (Thickness)new OnIdiom<Thickness> { Phone = new Thickness(0), Tablet = new Thickness(0, 0, 0, 10), Desktop = new Thickness(0, 0, 0, 10) }
+                FontSize = new OnIdiom<double> { Phone = 14, Tablet = 20, Desktop = 20 },
+                Margin = new OnIdiom<Thickness> { Phone = new Thickness(0), Tablet = new Thickness(0, 0, 0, 10), Desktop = new Thickness(0, 0, 0, 10) }
             };
             totalQuantidade.SetBinding(Label.TextProperty, "Total_Quantidade");
             Grid.SetColumn(totalQuantidade, 1);
@@ -460,8 +450,8 @@ namespace S9MobileViewApp.Pages
                 Source = "totaldinheiro.png",
                 Margin = new Thickness(10, 5, 10, 5),
                 Opacity = 0.3,
-                WidthRequest = (double)new OnIdiom<double> { Phone = 30, Tablet = 60, Desktop = 60 },
-                HeightRequest = (double)new OnIdiom<double> { Phone = 30, Tablet = 60, Desktop = 60 }
+                WidthRequest = new OnIdiom<double> { Phone = 30, Tablet = 60, Desktop = 60 },
+                HeightRequest = new OnIdiom<double> { Phone = 30, Tablet = 60, Desktop = 60 }
             };
             blocoValor.Children.Add(imagemValor);
 
@@ -469,7 +459,7 @@ namespace S9MobileViewApp.Pages
             {
                 HorizontalOptions = LayoutOptions.Fill,
                 VerticalOptions = LayoutOptions.Fill,
-                Margin = (Thickness)new OnIdiom<Thickness> { Phone = new Thickness(0), Tablet = new Thickness(0, 0, 20, 0), Desktop = new Thickness(0, 0, 20, 0) }
+                Margin = new OnIdiom<Thickness> { Phone = new Thickness(0), Tablet = new Thickness(0, 0, 20, 0), Desktop = new Thickness(0, 0, 20, 0) }
             };
             Grid.SetColumn(textosValor, 1);
             textosValor.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
@@ -485,11 +475,11 @@ namespace S9MobileViewApp.Pages
                 HorizontalTextAlignment = TextAlignment.Center,
                 HorizontalOptions = LayoutOptions.End,
                 VerticalOptions = LayoutOptions.Center,
-                FontSize = (double)new OnIdiom<double> { Phone = 12, Tablet = 20, Desktop = 20 },
-                Margin = (Thickness)new OnIdiom<Thickness> { Phone = new Thickness(0), Tablet = new Thickness(0, 0, 0, 10), Desktop = new Thickness(0, 0, 0, 10) }
+                FontSize = new OnIdiom<double> { Phone = 12, Tablet = 20, Desktop = 20 },
+                Margin = new OnIdiom<Thickness> { Phone = new Thickness(0), Tablet = new Thickness(0, 0, 0, 10), Desktop = new Thickness(0, 0, 0, 10) }
             };
-            Grid.SetColumn(tituloValor, (int)new OnIdiom<int> { Phone = 1, Tablet = 0, Desktop = 0 });
-            Grid.SetRow(tituloValor, (int)new OnIdiom<int> { Phone = 0, Tablet = 1, Desktop = 1 });
+            Grid.SetColumn(tituloValor, new OnIdiom<int> { Phone = 1, Tablet = 0, Desktop = 0 });
+            Grid.SetRow(tituloValor, new OnIdiom<int> { Phone = 0, Tablet = 1, Desktop = 1 });
             textosValor.Children.Add(tituloValor);
 
             var totalValor = new Label
@@ -499,8 +489,8 @@ namespace S9MobileViewApp.Pages
                 HorizontalTextAlignment = TextAlignment.End,
                 HorizontalOptions = LayoutOptions.End,
                 VerticalOptions = LayoutOptions.Center,
-                FontSize = (double)new OnIdiom<double> { Phone = 14, Tablet = 20, Desktop = 20 },
-                Margin = (Thickness)new OnIdiom<Thickness> { Phone = new Thickness(0), Tablet = new Thickness(0, 0, 0, 10), Desktop = new Thickness(0, 0, 0, 10) }
+                FontSize = new OnIdiom<double> { Phone = 14, Tablet = 20, Desktop = 20 },
+                Margin = new OnIdiom<Thickness> { Phone = new Thickness(0), Tablet = new Thickness(0, 0, 0, 10), Desktop = new Thickness(0, 0, 0, 10) }
             };
             totalValor.SetBinding(Label.TextProperty, "Total_Preco_Final_Somado");
             Grid.SetColumn(totalValor, 1);
@@ -701,24 +691,24 @@ namespace S9MobileViewApp.Pages
             subgrid.Children.Add(stack);
             // End alignment pushes the price to the right edge of the star column, away from
             // the month.
-            StackLayout stack1 = new StackLayout() { Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.End }; // R$	
-            Grid.SetColumn(stack1, 1);
-            stack1.Children.Add(new Label() { Text = "R$", VerticalTextAlignment = TextAlignment.Center, TextColor = new Color(0.2, 0.41176470588235292, 0.11764705882352941), HorizontalTextAlignment = TextAlignment.Center, FontSize = 13 });
+            StackLayout stackPreco = new StackLayout() { Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.End }; // R$	
+            Grid.SetColumn(stackPreco, 1);
+            stackPreco.Children.Add(new Label() { Text = "R$", VerticalTextAlignment = TextAlignment.Center, TextColor = new Color(0.2, 0.41176470588235292, 0.11764705882352941), HorizontalTextAlignment = TextAlignment.Center, FontSize = 13 });
             Label preco = new Label() { VerticalTextAlignment = TextAlignment.Center, TextColor = new Color(0.545098066329956, 0.7647058963775635, 0.29019609093666077), HorizontalTextAlignment = TextAlignment.Start, LineBreakMode = LineBreakMode.WordWrap, VerticalOptions = LayoutOptions.Center, FontSize = 12, HorizontalOptions = LayoutOptions.Start };
             preco.SetBinding(Label.TextProperty, "Preco_Final_Somado_Formatado");
-            stack1.Children.Add(preco);
-            subgrid.Children.Add(stack1);
-            StackLayout stack2 = new StackLayout() { Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.End, Margin = new Thickness(0, 0, 0, 0) };
-            Grid.SetColumn(stack2, 1);
-            Grid.SetRow(stack2, 1);
+            stackPreco.Children.Add(preco);
+            subgrid.Children.Add(stackPreco);
+            StackLayout stackQuantidade = new StackLayout() { Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.End, Margin = new Thickness(0, 0, 0, 0) };
+            Grid.SetColumn(stackQuantidade, 1);
+            Grid.SetRow(stackQuantidade, 1);
             Label quantidade = new Label() { VerticalTextAlignment = TextAlignment.Center, TextColor = new Color(0.4, 0.4, 0.4), HorizontalTextAlignment = TextAlignment.Start, LineBreakMode = LineBreakMode.WordWrap, VerticalOptions = LayoutOptions.Center, FontSize = 12, HorizontalOptions = LayoutOptions.Start };
             quantidade.SetBinding(Label.TextProperty, "Quantidade_Formatada");
-            stack2.Children.Add(quantidade);
-            stack2.Children.Add(new Label() { Text = "x", VerticalTextAlignment = TextAlignment.Center, TextColor = new Color(0.6666666666666666, 0.6666666666666666, 0.6666666666666666), HorizontalTextAlignment = TextAlignment.Center, FontSize = 12 });
+            stackQuantidade.Children.Add(quantidade);
+            stackQuantidade.Children.Add(new Label() { Text = "x", VerticalTextAlignment = TextAlignment.Center, TextColor = new Color(0.6666666666666666, 0.6666666666666666, 0.6666666666666666), HorizontalTextAlignment = TextAlignment.Center, FontSize = 12 });
             // DownsampleToViewSize decodes the icon at about 25x20, keeping memory low when
             // many rows are shown.
-            stack2.Children.Add(new CachedImage() { DownsampleToViewSize = true, Source = (ImageSource)new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("produtoazul.png"), WidthRequest = 25, HeightRequest = 20, Margin = new Thickness(0, 0, 0, 0), VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center }); // produtoazul.png
-            subgrid.Children.Add(stack2);
+            stackQuantidade.Children.Add(new CachedImage() { DownsampleToViewSize = true, Source = (ImageSource)new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("produtoazul.png"), WidthRequest = 25, HeightRequest = 20, Margin = new Thickness(0, 0, 0, 0), VerticalOptions = LayoutOptions.Center, HorizontalOptions = LayoutOptions.Center }); // produtoazul.png
+            subgrid.Children.Add(stackQuantidade);
             grid.Children.Add(subgrid);
             // HeightRequest 1 matches the 1-unit row; a taller separator would be clipped or
             // stretch the row.
