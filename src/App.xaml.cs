@@ -4,7 +4,6 @@ using S9MobileViewApp.Model;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System;
-using System.CodeDom.Compiler;
 using XLabs.Ioc;
 using Microsoft.Azure.Mobile;
 using Microsoft.Azure.Mobile.Analytics;

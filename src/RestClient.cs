@@ -179,12 +179,12 @@ namespace S9MobileViewApp
                     .WithCache(cache)
                     .OnResponseHeaders(OnResponseHeaders)
                     .GetJsonAsync<T>(cancellationToken);
-                var e = (modelo as IModelZeraValoresDemonstracao);
-                if (e != null && status.Demonstracao == true)
-                    ZerarValores(e);
-                var f = (modelo as IEnumerable<IModelZeraValoresDemonstracao>);
-                if (f != null && status.Demonstracao == true)
-                    ZerarValores(f);
+                var item = (modelo as IModelZeraValoresDemonstracao);
+                if (item != null && status.Demonstracao == true)
+                    ZerarValores(item);
+                var lista = (modelo as IEnumerable<IModelZeraValoresDemonstracao>);
+                if (lista != null && status.Demonstracao == true)
+                    ZerarValores(lista);
                 return modelo;
             }
             catch (FlurlHttpException e)
@@ -205,12 +205,12 @@ namespace S9MobileViewApp
                     .WithCache(cache)
                     .OnResponseHeaders(OnResponseHeaders)
                     .GetJsonAsync<T>(cancellationToken);
-                var e = (modelo as IModelZeraValoresDemonstracao);
-                if (e != null && status.Demonstracao == true)
-                    ZerarValores(e);
-                var f = (modelo as IEnumerable<IModelZeraValoresDemonstracao>);
-                if (f != null && status.Demonstracao == true)
-                    ZerarValores(f);
+                var item = (modelo as IModelZeraValoresDemonstracao);
+                if (item != null && status.Demonstracao == true)
+                    ZerarValores(item);
+                var lista = (modelo as IEnumerable<IModelZeraValoresDemonstracao>);
+                if (lista != null && status.Demonstracao == true)
+                    ZerarValores(lista);
                 return modelo;
             }
             catch (FlurlHttpException e)

@@ -107,8 +107,7 @@ namespace S9MobileViewApp.Pages
 			{
 				try
 				{
-					var loginMgr = Resolver.Resolve<LoginManager>();
-					await loginMgr.LimparFuncionario();
+					await Resolver.Resolve<LoginManager>().LimparFuncionario();
 					AnalyticsHelper.Registrar_Evento("Trocou usuário", "Lista");
 				}
 				catch (Exception ex)
@@ -124,8 +123,7 @@ namespace S9MobileViewApp.Pages
 			{
 				try
 				{
-					var loginMgr = Resolver.Resolve<LoginManager>();
-					await loginMgr.LimparEmpresa();
+					await Resolver.Resolve<LoginManager>().LimparEmpresa();
 					AnalyticsHelper.Registrar_Evento("Trocou empresa");
 				}
 				catch (Exception ex)

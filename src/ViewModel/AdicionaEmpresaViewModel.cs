@@ -123,9 +123,9 @@ namespace S9MobileViewApp.ViewModel
                     UUID = GetUUID()
                 });
             }
-            catch (ErroClienteRestResponse due)
+            catch (ErroClienteRestResponse ex)
             {
-                throw new S9Exception(due.GetRestAPIException());
+                throw new S9Exception(ex.GetRestAPIException());
             }
 
             // The service may return several companies; only the one whose serial equals the

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace S9MobileViewApp.Tests
 {
-    /// <summary>The reports (PLAN jobs 7 to 11), opened from the home menu of company 100001; the
+    /// <summary>The ten reports, opened from the home menu of company 100001; the
     /// expected figures are computed from the API stand-in's data.</summary>
     public class RelatoriosTests
     {
