@@ -14,7 +14,7 @@ namespace S9MobileViewApp.ViewModel
     /// </summary>
     public abstract class ContasViewModel : FiliaisViewModel
     {
-        private const int take = 50;
+        private const int TamanhoPagina = 50;
 
         private int ordemFilialCarregada;
         private string pagarReceberCarregado;
@@ -58,7 +58,7 @@ namespace S9MobileViewApp.ViewModel
                 pagarReceberCarregado = PagarReceber.Codigo;
 
                 var consolidado = await GetConsolidado(ordemFilialCarregada, pagarReceberCarregado, cancellationToken);
-                var contas = await GetContas(ordemFilialCarregada, pagarReceberCarregado, 0, take, cancellationToken);
+                var contas = await GetContas(ordemFilialCarregada, pagarReceberCarregado, 0, TamanhoPagina, cancellationToken);
 
                 Total_Contas = consolidado.Contas;
                 OnPropertyChanged(nameof(Total_Contas));
@@ -68,7 +68,7 @@ namespace S9MobileViewApp.ViewModel
                 OnPropertyChanged(nameof(Lista));
                 quantidadeCarregada = contas.Length;
                 Ultimo_Item_Lista = contas.LastOrDefault();
-                Tem_Proxima_Pagina = contas.Length == take;
+                Tem_Proxima_Pagina = contas.Length == TamanhoPagina;
             }
             finally
             {
@@ -81,14 +81,14 @@ namespace S9MobileViewApp.ViewModel
             Working = true;
             try
             {
-                var contas = await GetContas(ordemFilialCarregada, pagarReceberCarregado, quantidadeCarregada, take, cancellationToken);
+                var contas = await GetContas(ordemFilialCarregada, pagarReceberCarregado, quantidadeCarregada, TamanhoPagina, cancellationToken);
 
                 foreach (var conta in contas)
                     Lista.Add(conta);
                 quantidadeCarregada += contas.Length;
                 if (contas.Length > 0)
                     Ultimo_Item_Lista = contas.Last();
-                Tem_Proxima_Pagina = contas.Length == take;
+                Tem_Proxima_Pagina = contas.Length == TamanhoPagina;
             }
             finally
             {
